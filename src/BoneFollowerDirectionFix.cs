@@ -1,0 +1,7 @@
+using UnityEngine;
+using Spine.Unity;
+/// <summary>
+/// Empty component; attaching it changes nothing at runtime.
+/// </summary>
+public class BoneFollowerDirectionFix : MonoBehaviour {
+}

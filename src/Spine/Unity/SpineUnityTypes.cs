@@ -1,0 +1,39 @@
+namespace Spine.Unity
+{
+    public interface IAnimationStateComponent
+    {
+        AnimationState AnimationState { get; }
+    }
+
+    public interface ISkeletonAnimation
+    {
+        event UpdateBonesDelegate UpdateLocal;
+        event UpdateBonesDelegate UpdateWorld;
+        event UpdateBonesDelegate UpdateComplete;
+        void LateUpdate();
+        Skeleton Skeleton { get; }
+    }
+
+    public interface ISkeletonComponent
+    {
+        SkeletonDataAsset SkeletonDataAsset { get; }
+        Skeleton Skeleton { get; }
+    }
+
+    /// <summary>
+    /// This is a struct, so each delegate gets copies of these fields. The arrays are references,
+    /// so writes into them are shared, but a changed vertexCount is not seen by the caller.
+    /// </summary>
+    public struct MeshGeneratorBuffers
+    {
+        public int vertexCount;
+        public UnityEngine.Vector3[] vertexBuffer;
+        public UnityEngine.Vector2[] uvBuffer;
+        public UnityEngine.Color32[] colorBuffer;
+        public MeshGenerator meshGenerator;
+    }
+
+    public delegate void MeshGeneratorDelegate(MeshGeneratorBuffers buffers);
+
+    public delegate void UpdateBonesDelegate(ISkeletonAnimation animated);
+}
