@@ -115,7 +115,7 @@ public class ArmController : MonoBehaviour
 		Speed = weaponData.throwSpeed_max - weaponData.throwSpeed_min + weaponData.throwSpeed_min + 1;
 		playerController.CurrentSaveProgress = 0;		
 		attackMovement.CurrentAttack = 0;
-		character.SwitchToAttackMovement();
+		character.SwitchToAttackMovement(false, false, null);
 		AllowShoot = false;
 		playerController.BowIsFull = false;
 		playerController.WaitAttackOver();
@@ -133,7 +133,7 @@ public class ArmController : MonoBehaviour
 		Speed = playerController.CurrentSaveProgress * (weaponData.throwSpeed_max - weaponData.throwSpeed_min) + weaponData.throwSpeed_min;
 		playerController.CurrentSaveProgress = 0;		
 		attackMovement.CurrentAttack = 0;
-		character.SwitchToAttackMovement();
+		character.SwitchToAttackMovement(false, false, null);
 		AllowShoot = false;
 		playerController.BowIsFull = false;
 		playerController.WaitAttackOver();

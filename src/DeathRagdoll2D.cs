@@ -89,7 +89,7 @@ public class DeathRagdoll2D : MonoBehaviour
             cha.SwitchHorizontalDirection(Direction.Right);
         }
 
-        ZendaRa.StrategyGameKit.CharacterData cd = ZendaRa.StrategyGameKit.StrategyGameData.Instance.characterDataConfig.characterDataDictionary[ID];
+        global::CharacterData cd = ZendaRa.StrategyGameKit.StrategyGameData.Instance.characterDataConfig.characterDataDictionary[ID];
 
         if (cd.deathType == DeathType.RagDoll)
             Destroy2D();

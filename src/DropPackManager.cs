@@ -152,13 +152,13 @@ public class DropPackManager : MonoBehaviour
         {
             StrategyGameData.Instance.profile.Diamond += dropItem.currency;
             totalDiamond += dropItem.currency;
-            XJEventManager.Instance.PostNotification(XJEventType.CHANGE_DIAMOND, this, EventArgs.Empty);
+            Singleton<XJEventManager>.Instance.PostNotification(XJEventType.CHANGE_DIAMOND, this, EventArgs.Empty);
         }
         if (dropItem.cashType == GameCashType.GOLD)
         {
             StrategyGameData.Instance.profile.Gold += dropItem.currency;
             totalGold += dropItem.currency;
-            XJEventManager.Instance.PostNotification(XJEventType.CHANGE_GOLD, this, EventArgs.Empty);
+            Singleton<XJEventManager>.Instance.PostNotification(XJEventType.CHANGE_GOLD, this, EventArgs.Empty);
         }
     }
 

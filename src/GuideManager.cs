@@ -36,7 +36,7 @@ public class GuideManager : MonoBehaviour
     private void Scene1()
     {
         // Runs only on normal-mode stage 1001, and only once at least two opponents exist.
-        if (StrategyGameData.Instance.currentGameMode == GameMode.NormalMode
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Normal
             &&
             StrategyGameData.Instance.currentStageId.Equals("1001")
             &&

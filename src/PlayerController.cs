@@ -92,12 +92,12 @@ private void Update()
         // While moveBan is set, held keys keep their animation but the hero does not move.
         if (Input.GetKey(KeyCode.Z) && moveBan ==false)
         {
-            character.Translate(-speed_back * Time.deltaTime);
+            character.Translate(-speed_back * Time.deltaTime, 0);
         }
 
         if (Input.GetKey(KeyCode.C) && moveBan == false)
         {
-            character.Translate(speed_forward * Time.deltaTime);
+            character.Translate(speed_forward * Time.deltaTime, 0);
         }
 
         if (Input.GetKeyUp(KeyCode.Z))
@@ -142,7 +142,7 @@ private void Update()
 
 void MoveBack()
     {
-        character.Translate(-speed_back * Time.deltaTime*3);
+        character.Translate(-speed_back * Time.deltaTime*3, 0);
 
         moveBan = false;
     }
@@ -163,7 +163,7 @@ void MoveBack()
 
 	        if (moveBan == false)
 	        {
-		        character.Translate(-speed_back * Time.deltaTime);
+		        character.Translate(-speed_back * Time.deltaTime, 0);
             }
 	        currentMove = "左走  禁止移动: " + moveBan;
         }
@@ -186,7 +186,7 @@ void MoveBack()
 
 	        if (moveBan == false)
 	        {
-                character.Translate(speed_forward*Time.deltaTime);
+                character.Translate(speed_forward*Time.deltaTime, 0);
             }
 
             currentMove = "右走  禁止移动: " + moveBan;

@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 using ZendaRa.StrategyGameKit;
 using Random = UnityEngine.Random;
-using DarkTonic.MasterAudio;
 
 
 /// <summary>

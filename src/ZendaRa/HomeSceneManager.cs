@@ -29,7 +29,7 @@ namespace ZendaRa
         /// </summary>
         private void LoadEventSuccess(LoadEvenetType obj)
         {
-            if (obj == LoadEvenetType.STEAM_INIT_SUCCESS)
+            if (obj == LoadEvenetType.SUCCESS)
             {
                 Init();
             }

@@ -5,24 +5,6 @@ using UnityEngine;
 namespace ZendaRa.StrategyGameKit {
 
     /// <summary>
-    /// 角色动画状态
-    /// </summary>
-    public enum AnimationState
-    {
-        IDLE0,
-        IDLE1,
-        ATTACK0,
-        ATTACK1,
-        DEATH,
-        HIT,
-        MOBILE0,
-        MOBILE1,
-        BACK,
-        PREPARE
-    }
-
-
-    /// <summary>
     /// 动画状态的拓展
     /// </summary>
     public static class AnimationStateExtensions

@@ -1,0 +1,10 @@
+using System;
+
+namespace ZendaRa
+{
+    [Serializable]
+    public class ClaimTimerObject
+    {
+        public ClaimTimerType claimTimerType;
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ZendaRa.StrategyGameKit  {
+    [Serializable]
+    public class AIData {
+        public string id;
+        public float triggerChance;
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZendaRa.StrategyGameKit
+{
+    /// <summary>
+    /// Being in the air; the Character keeps it but never switches to it.
+    /// </summary>
+    public class AirMovement : Movement
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace ZendaRa.StrategyGameKit  {
+    [Serializable]
+    public class FirstPurchaseData {
+        public string id;
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace ZendaRa.StrategyGameKit  {
+    [Serializable]
+    public class ObjectPriceData {
+        public string id;
+    }
+}
