@@ -26,11 +26,23 @@ public class GuideManager : MonoBehaviour
 
     void Start()
     {
-       
+        sceneStepFlagList = new List<bool>();
+        for (int i = 0; i < stepCount; i++)
+        {
+            sceneStepFlagList.Add(false);
+        }
     }
 
+    /// <summary>
+    /// Runs the first unfinished step each frame, and ends the guide once all four are done.
+    /// </summary>
     void Update()
     {
+        if (!sceneStepFlagList[0]) Scene1();
+        else if (!sceneStepFlagList[1]) Scene2();
+        else if (!sceneStepFlagList[2]) Scene3();
+        else if (!sceneStepFlagList[3]) Scene4();
+        else GuideOver();
     }
 
     private void Scene1()

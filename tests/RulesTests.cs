@@ -56,4 +56,52 @@ public class RulesTests
         Assert.Equal("ATTACK1", ZendaRa.StrategyGameKit.AnimationState.ATTACK1.AsString());
         Assert.Throws<KeyNotFoundException>(() => ((ZendaRa.StrategyGameKit.AnimationState)99).AsString());
     }
+
+    [Fact]
+    public void ChangeSpeedAndDegreeAimsAParabolaThroughTheEndPoint()
+    {
+        Vector3 start = new Vector3(-5, 1, 0);
+        foreach (Vector3 end in new[] { new Vector3(7, -1, 0), new Vector3(-12, 0, 0) })
+        {
+            ProjectileData data = new ProjectileData();
+            data.ChangeSpeedAndDegree(start, end);
+            float radians = data.degree * Mathf.PI / 180f;
+            float vx = Math.Sign(end.x - start.x) * Mathf.Abs(data.speed * Mathf.Cos(radians));
+            float vy = Mathf.Abs(data.speed * Mathf.Sin(radians));
+            float t = (end.x - start.x) / vx;
+            Assert.Equal(end.y, start.y + vy * t + Physics2D.gravity.y * t * t / 2, 3);
+        }
+        ProjectileData right = new ProjectileData();
+        right.ChangeSpeedAndDegree(start, new Vector3(7, 1, 0));
+        Assert.Equal(18, right.degree, 3);
+    }
+
+    [Fact]
+    public void ChangeDegreeAndRotationGivesAFullCircleDegree()
+    {
+        ProjectileData data = new ProjectileData();
+        data.ChangeDegreeAndRotation(Vector3.zero, new Vector3(1, 1, 0));
+        Assert.Equal(45, data.degree, 3);
+        data.ChangeDegreeAndRotation(Vector3.zero, new Vector3(1, -1, 0));
+        Assert.Equal(315, data.degree, 3);
+    }
+
+    [Fact]
+    public void CloneCopiesUnderItsOwnKeyAndSharesGrowList()
+    {
+        CharacterData hero = new CharacterData { Id = "7", name = "Hero", attack = 12, growList = new List<CharacterGrowData>() };
+        CharacterData copy = hero.Clone();
+        Assert.Equal("7(Clone)", copy.Id);
+        Assert.Equal("Hero(Clone)", copy.name);
+        Assert.Equal(12, copy.attack);
+        Assert.Same(hero.growList, copy.growList);
+    }
+
+    [Fact]
+    public void RaycastTypeContainsEveryFlag()
+    {
+        Assert.True(MyRaycastType.SIDES.Contains(MyRaycastType.SIDE_LEFT));
+        Assert.False(MyRaycastType.SIDE_LEFT.Contains(MyRaycastType.SIDES));
+        Assert.True(MyRaycastType.FOOT.Contains(MyRaycastType.NONE));
+    }
 }
