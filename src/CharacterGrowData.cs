@@ -5,7 +5,10 @@
 public class CharacterGrowData
 {
     public string characterId;
-    public int level;
+    /// <summary>
+    /// Three digits ("002"), so characterId + level is the key the home carousel builds.
+    /// </summary>
+    public string level;
     public float attack;
     public float defence;
     public float hp;

@@ -1,24 +1,26 @@
+using System.Collections.Generic;
 using UnityEngine;
 using ZendaRa.StrategyGameKit;
 
 public static class ExtensionMethods
 {
     /// <summary>
-    /// The first transform of that name anywhere under parent, searched depth first, or null.
+    /// The transform of that name under parent nearest to it (searched level by level), or null.
     /// </summary>
     public static Transform FindDeepChild(this Transform parent, string name)
     {
-        for (int i = 0; i < parent.childCount; i++)
+        Queue<Transform> queue = new Queue<Transform>();
+        queue.Enqueue(parent);
+        while (queue.Count > 0)
         {
-            Transform child = parent.GetChild(i);
-            if (child.name == name)
+            Transform current = queue.Dequeue();
+            for (int i = 0; i < current.childCount; i++)
             {
-                return child;
-            }
-            Transform found = child.FindDeepChild(name);
-            if (found != null)
-            {
-                return found;
+                if (current.GetChild(i).name == name)
+                {
+                    return current.GetChild(i);
+                }
+                queue.Enqueue(current.GetChild(i));
             }
         }
         return null;

@@ -36,7 +36,7 @@ namespace ZendaRa.StrategyGameKit
         private void AddAttack(string attackId)
         {
             AttackData attackData;
-            if (attackId != null && StrategyGameData.Instance.attackDataConfig.attackDataDictionary.TryGetValue(attackId, out attackData))
+            if (StrategyGameData.Instance.attackDataConfig.attackDataDictionary.TryGetValue(attackId, out attackData))
             {
                 attacksDataList.Add(new RuntimeAttackData(attackData, attackData.startActive ? 0 : attackData.CDMax));
             }

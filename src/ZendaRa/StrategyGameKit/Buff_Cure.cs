@@ -3,7 +3,7 @@ using UnityEngine;
 namespace ZendaRa.StrategyGameKit
 {
     /// <summary>
-    /// Heals the sufferer by value every interval seconds, up to its MaxBlood.
+    /// Heals the living sufferer by value every interval seconds, up to its MaxBlood.
     /// </summary>
     public class Buff_Cure : Buff
     {
@@ -15,7 +15,10 @@ namespace ZendaRa.StrategyGameKit
             if (intervalTime >= buffData.interval)
             {
                 intervalTime -= buffData.interval;
-                sufferer.Blood = Mathf.Min(sufferer.Blood + buffData.value, sufferer.MaxBlood);
+                if (!sufferer.IsDead)
+                {
+                    sufferer.Blood = Mathf.Min(sufferer.Blood + buffData.value, sufferer.MaxBlood);
+                }
             }
             base.Update();
         }

@@ -315,16 +315,9 @@ namespace UnityEngine
             {
                 timers.Add(new Timer { target = obj, left = t, frame = Time.frameCount });
             }
-            else if (inFrame)
+            else if (!pendingDestroys.Contains(obj))
             {
-                if (!pendingDestroys.Contains(obj))
-                {
-                    pendingDestroys.Add(obj);
-                }
-            }
-            else
-            {
-                DestroyNow(obj);
+                pendingDestroys.Add(obj);
             }
         }
 
@@ -401,7 +394,7 @@ namespace UnityEngine
                     Send(m, MessagesOf(m).OnDestroy);
                 }
                 StopCoroutines(m, null);
-                CancelTimers(m, null);
+                CancelTimers(m);
                 behaviours.Remove(m);
             }
             else if (c is Collider2D)
@@ -529,21 +522,16 @@ namespace UnityEngine
             timers.Add(new Timer { owner = owner, method = method, left = time, frame = Time.frameCount });
         }
 
-        internal static void CancelTimers(MonoBehaviour owner, string method)
+        private static void CancelTimers(MonoBehaviour owner)
         {
             foreach (Timer t in timers)
             {
-                if (ReferenceEquals(t.owner, owner) && (method == null || t.method == method))
+                if (ReferenceEquals(t.owner, owner))
                 {
                     t.cancelled = true;
                 }
             }
             timers.RemoveAll(t => t.cancelled);
-        }
-
-        internal static bool HasTimer(MonoBehaviour owner, string method)
-        {
-            return timers.Exists(t => ReferenceEquals(t.owner, owner) && t.method == method);
         }
 
         private static void StepTimers()
@@ -572,9 +560,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
+    public class YieldInstruction { }
 
     public sealed class WaitForSeconds : YieldInstruction
     {
@@ -595,9 +581,7 @@ namespace UnityEngine
         internal Coroutine inner;
         internal int frame;
 
-        internal Coroutine()
-        {
-        }
+        internal Coroutine() { }
     }
 
     public static class Time

@@ -56,11 +56,9 @@ namespace UnityEngine
 
         public override int GetHashCode() { return instanceId; }
 
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
         /// <summary>
-        /// Takes effect at the end of the frame (after t seconds of game time when given), or at once
-        /// outside a frame.
+        /// Takes effect at the end of the frame (after t seconds of game time when given); outside a
+        /// frame (a click between frames), at the end of the next one.
         /// </summary>
         public static void Destroy(Object obj, float t = 0f) { Host.Destroy(obj, t); }
 
@@ -108,10 +106,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -146,8 +140,6 @@ namespace UnityEngine
             Host.RefreshTree(this);
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         /// <summary>
@@ -177,15 +169,13 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() { return Collect<T>(false, true).ToArray(); }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            List<T> found = Collect<T>(true, includeInactive);
+            List<T> found = Collect<T>(includeInactive);
             return found.Count > 0 ? found[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(true, includeInactive).ToArray(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(includeInactive).ToArray(); }
 
         public T GetComponentInParent<T>()
         {
@@ -200,14 +190,14 @@ namespace UnityEngine
             return default(T);
         }
 
-        private List<T> Collect<T>(bool deep, bool includeInactive)
+        private List<T> Collect<T>(bool includeInactive)
         {
             List<T> found = new List<T>();
-            Collect(found, deep, includeInactive);
+            Collect(found, includeInactive);
             return found;
         }
 
-        private void Collect<T>(List<T> found, bool deep, bool includeInactive)
+        private void Collect<T>(List<T> found, bool includeInactive)
         {
             if (!includeInactive && !InTree)
             {
@@ -220,12 +210,9 @@ namespace UnityEngine
                     found.Add((T)(object)c);
                 }
             }
-            if (deep)
+            foreach (Transform child in t.children)
             {
-                foreach (Transform child in t.children)
-                {
-                    child.go.Collect(found, true, includeInactive);
-                }
+                child.go.Collect(found, includeInactive);
             }
         }
 
@@ -252,13 +239,9 @@ namespace UnityEngine
 
         public string tag { get { return go.tag; } set { go.tag = value; } }
 
-        public bool CompareTag(string tag) { return go.tag == tag; }
-
         public T GetComponent<T>() { return go.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 
@@ -319,18 +302,10 @@ namespace UnityEngine
         /// meanwhile; destroying the behaviour cancels it.
         /// </summary>
         public void Invoke(string methodName, float time) { Host.AddTimer(this, methodName, time); }
-
-        public void CancelInvoke() { Host.CancelTimers(this, null); }
-
-        public void CancelInvoke(string methodName) { Host.CancelTimers(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return Host.HasTimer(this, methodName); }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -340,50 +315,34 @@ namespace UnityEngine
         }
     }
 
-    public abstract class PropertyAttribute : Attribute
-    {
-    }
+    public abstract class PropertyAttribute : Attribute { }
 
     public class HeaderAttribute : PropertyAttribute
     {
-        public HeaderAttribute(string header)
-        {
-        }
+        public HeaderAttribute(string header) { }
     }
 
     public class SpaceAttribute : PropertyAttribute
     {
-        public SpaceAttribute(float height)
-        {
-        }
+        public SpaceAttribute(float height) { }
     }
 
     public class RangeAttribute : PropertyAttribute
     {
-        public RangeAttribute(float min, float max)
-        {
-        }
+        public RangeAttribute(float min, float max) { }
     }
 
-    public class HideInInspector : Attribute
-    {
-    }
+    public class HideInInspector : Attribute { }
 
     /// <summary>
     /// Makes a non-public field serialized: filled from asset JSON and copied by Instantiate.
     /// </summary>
-    public class SerializeField : Attribute
-    {
-    }
+    public class SerializeField : Attribute { }
 
-    public class DisallowMultipleComponent : Attribute
-    {
-    }
+    public class DisallowMultipleComponent : Attribute { }
 
     public class AddComponentMenu : Attribute
     {
-        public AddComponentMenu(string menuName)
-        {
-        }
+        public AddComponentMenu(string menuName) { }
     }
 }

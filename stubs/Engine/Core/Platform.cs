@@ -211,29 +211,17 @@ namespace UnityEngine
 
         private static void Save()
         {
-            JsonData data = new JsonData();
-            data["int"] = new JsonData();
-            data["float"] = new JsonData();
-            data["string"] = new JsonData();
-            data["int"].SetJsonType(JsonType.Object);
-            data["float"].SetJsonType(JsonType.Object);
-            data["string"].SetJsonType(JsonType.Object);
+            Dictionary<string, Dictionary<string, object>> data = new Dictionary<string, Dictionary<string, object>>
+            {
+                { "int", new Dictionary<string, object>() },
+                { "float", new Dictionary<string, object>() },
+                { "string", new Dictionary<string, object>() },
+            };
             foreach (KeyValuePair<string, object> pair in values)
             {
-                if (pair.Value is int)
-                {
-                    data["int"][pair.Key] = (int)pair.Value;
-                }
-                else if (pair.Value is float)
-                {
-                    data["float"][pair.Key] = (double)(float)pair.Value;
-                }
-                else
-                {
-                    data["string"][pair.Key] = (string)pair.Value;
-                }
+                data[pair.Value is int ? "int" : pair.Value is float ? "float" : "string"][pair.Key] = pair.Value;
             }
-            File.WriteAllText(FilePath, data.ToJson());
+            File.WriteAllText(FilePath, JsonMapper.ToJson(data));
         }
 
         private static void Set(string key, object value)

@@ -7,16 +7,12 @@ namespace UnityEngine
     /// </summary>
     public sealed class Sprite : Object
     {
-        internal Sprite()
-        {
-        }
+        internal Sprite() { }
     }
 
     public sealed class Font : Object
     {
-        internal Font()
-        {
-        }
+        internal Font() { }
     }
 
     public class Renderer : Behaviour
@@ -25,9 +21,7 @@ namespace UnityEngine
         public int sortingOrder;
     }
 
-    public class MeshRenderer : Renderer
-    {
-    }
+    public class MeshRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer
     {

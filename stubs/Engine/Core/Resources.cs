@@ -297,7 +297,7 @@ namespace UnityEngine
             }
             if (t.IsEnum)
             {
-                return json.IsString ? Enum.Parse(t, (string)json) : Enum.ToObject(t, Number(json));
+                return json.IsString ? Enum.Parse(t, (string)json) : Enum.ToObject(t, (long)Number(json));
             }
             if (t.IsPrimitive)
             {
@@ -460,13 +460,6 @@ namespace UnityEngine
         /// </summary>
         internal static Object Clone(Object original, Transform parent, Vector3? position = null, Quaternion rotation = default(Quaternion))
         {
-            if (original is ScriptableObject)
-            {
-                ScriptableObject so = ScriptableObject.CreateInstance(original.GetType());
-                CopyFields(original, so, new Dictionary<Object, Object>(), 0);
-                so.name = original.name + "(Clone)";
-                return so;
-            }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy;

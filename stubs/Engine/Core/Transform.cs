@@ -19,9 +19,7 @@ namespace UnityEngine
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
 
-        internal Transform()
-        {
-        }
+        internal Transform() { }
 
         public Vector3 localPosition { get; set; }
 
@@ -52,11 +50,7 @@ namespace UnityEngine
             get { return (object)parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
         }
 
-        public Transform parent
-        {
-            get { return parentT; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentT; } }
 
         public Transform root
         {

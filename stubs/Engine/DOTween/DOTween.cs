@@ -24,13 +24,9 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
     }
 
-    public sealed class Tweener : Tween
-    {
-    }
+    public sealed class Tweener : Tween { }
 
-    public sealed class Sequence : Tween
-    {
-    }
+    public sealed class Sequence : Tween { }
 
     public static class DOTween
     {
@@ -139,63 +135,16 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// A tween set up on the component: DORestart plays it again from the values the object had
-    /// when it was first played.
+    /// A tween set up in the inspector; the stand-in's holds none, so playing it changes nothing.
     /// </summary>
     public class DOTweenAnimation : MonoBehaviour
     {
-        public string id = "";
-        public DOTweenAnimationType animationType;
-        public Vector3 endValueV3;
-        public float duration = 1;
-        private bool saved;
-        private Vector3 startPosition;
-        private Vector3 startScale;
-        private Tween tween;
-
         public void DORestart()
         {
-            if (!saved)
-            {
-                saved = true;
-                startPosition = transform.localPosition;
-                startScale = transform.localScale;
-            }
-            DOTween.tweens.Remove(tween);
-            transform.localPosition = startPosition;
-            transform.localScale = startScale;
-            Transform t = transform;
-            switch (animationType)
-            {
-                case DOTweenAnimationType.LocalMove:
-                    tween = DOTween.Add(new Tweener(), t, duration, () => { }, p => t.localPosition = startPosition + (endValueV3 - startPosition) * DOTween.OutQuad(p));
-                    break;
-                case DOTweenAnimationType.Scale:
-                    tween = DOTween.Add(new Tweener(), t, duration, () => { }, p => t.localScale = startScale + (endValueV3 - startScale) * DOTween.OutQuad(p));
-                    break;
-            }
         }
 
-        /// <summary>
-        /// Restarts every DOTweenAnimation in the scene with this id.
-        /// </summary>
         public void DOPlayAllById(string id)
         {
-            foreach (MonoBehaviour m in Host.behaviours.ToArray())
-            {
-                DOTweenAnimation animation = m as DOTweenAnimation;
-                if ((object)animation != null && animation.id == id)
-                {
-                    animation.DORestart();
-                }
-            }
         }
-    }
-
-    public enum DOTweenAnimationType
-    {
-        None,
-        LocalMove,
-        Scale,
     }
 }

@@ -22,11 +22,7 @@ namespace UnityEngine
 
         internal bool Live
         {
-            get
-            {
-                Rigidbody2D body = attachedRigidbody;
-                return enabled && gameObject.activeInHierarchy && (body == null || body.simulated);
-            }
+            get { return enabled && gameObject.activeInHierarchy; }
         }
 
         /// <summary>
@@ -112,12 +108,6 @@ namespace UnityEngine
         Static,
     }
 
-    public enum ForceMode2D
-    {
-        Force,
-        Impulse,
-    }
-
     /// <summary>
     /// Each physics step a Dynamic body gains gravity times gravityScale (and any added force) and
     /// moves by its velocity; a Kinematic body only moves; a Static one stays.
@@ -128,7 +118,6 @@ namespace UnityEngine
         private RigidbodyType2D bodyKind;
         public float gravityScale = 1;
         public float mass = 1;
-        public bool simulated = true;
         private Vector2 speed;
         private Vector2 force;
 
@@ -160,17 +149,12 @@ namespace UnityEngine
             set { transform.rotation = Quaternion.Euler(0, 0, value); }
         }
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        /// <summary>
+        /// A force for the next physics step (ForceMode2D.Force).
+        /// </summary>
+        public void AddForce(Vector2 force)
         {
-            if (bodyKind != RigidbodyType2D.Dynamic)
-            {
-                return;
-            }
-            if (mode == ForceMode2D.Impulse)
-            {
-                speed += force / mass;
-            }
-            else
+            if (bodyKind == RigidbodyType2D.Dynamic)
             {
                 this.force += force;
             }
@@ -178,13 +162,13 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            if (bodyKind == RigidbodyType2D.Static || !simulated || !gameObject.activeInHierarchy)
+            if (bodyKind == RigidbodyType2D.Static || !gameObject.activeInHierarchy)
             {
                 return;
             }
             if (bodyKind == RigidbodyType2D.Dynamic)
             {
-                speed += (Physics2D.gravity * gravityScale + force / mass) * dt;
+                speed += (Physics2D.gravity * gravityScale + force * (1 / mass)) * dt;
                 force = Vector2.zero;
             }
             transform.position += (Vector3)(speed * dt);
@@ -194,15 +178,11 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
 
         /// <summary>
         /// The hit's distance as a fraction of the cast's distance.
         /// </summary>
         public float fraction { get; internal set; }
-
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -329,7 +309,7 @@ namespace UnityEngine
                 if (t >= 0 && (best.collider == null || t < nearest))
                 {
                     nearest = t;
-                    best = new RaycastHit2D { collider = c, point = origin + d * t, distance = t, fraction = float.IsInfinity(distance) ? 0 : t / distance };
+                    best = new RaycastHit2D { collider = c, fraction = float.IsInfinity(distance) ? 0 : t / distance };
                 }
             }
             return best;
@@ -426,7 +406,7 @@ namespace UnityEngine
             {
                 if (count < results.Length && Overlaps(c, origin, half, radius))
                 {
-                    results[count++] = new RaycastHit2D { collider = c, point = origin };
+                    results[count++] = new RaycastHit2D { collider = c };
                 }
             }
             return count;

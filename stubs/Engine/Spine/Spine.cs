@@ -17,37 +17,21 @@ namespace Spine
         internal readonly string name;
     }
 
-    public class RegionAttachment
-    {
-    }
+    public class RegionAttachment { }
 
-    public class MeshAttachment
-    {
-    }
+    public class MeshAttachment { }
 
-    public class BoundingBoxAttachment
-    {
-    }
+    public class BoundingBoxAttachment { }
 
-    public class PathAttachment
-    {
-    }
+    public class PathAttachment { }
 
-    public class PointAttachment
-    {
-    }
+    public class PointAttachment { }
 
-    public class ClippingAttachment
-    {
-    }
+    public class ClippingAttachment { }
 
-    public class AtlasPage
-    {
-    }
+    public class AtlasPage { }
 
-    public class ExposedList<T>
-    {
-    }
+    public class ExposedList<T> { }
 
     public class EventData
     {
@@ -256,9 +240,7 @@ namespace Spine
 
 namespace Spine.Unity
 {
-    public class MeshGenerator
-    {
-    }
+    public class MeshGenerator { }
 
     /// <summary>
     /// Asset JSON: {"scriptableObject":"Spine.Unity.SkeletonDataAsset","fields":{"animations":
@@ -326,7 +308,6 @@ namespace Spine.Unity
         [SerializeField]
         private string _animationName;
         public bool loop;
-        public float timeScale = 1;
         public Spine.AnimationState state;
         public Skeleton skeleton;
 
@@ -334,7 +315,7 @@ namespace Spine.Unity
         {
             get
             {
-                Initialize(false);
+                Initialize();
                 return skeleton;
             }
         }
@@ -343,7 +324,7 @@ namespace Spine.Unity
         {
             get
             {
-                Initialize(false);
+                Initialize();
                 return state;
             }
         }
@@ -365,7 +346,7 @@ namespace Spine.Unity
             }
             set
             {
-                Initialize(false);
+                Initialize();
                 if (_animationName == value)
                 {
                     return;
@@ -384,12 +365,12 @@ namespace Spine.Unity
 
         private void Awake()
         {
-            Initialize(false);
+            Initialize();
         }
 
-        public void Initialize(bool overwrite)
+        private void Initialize()
         {
-            if (state != null && !overwrite || skeletonDataAsset == null)
+            if (state != null || skeletonDataAsset == null)
             {
                 return;
             }
@@ -418,18 +399,12 @@ namespace Spine.Unity
         {
             if (state != null)
             {
-                state.Update(Time.deltaTime * timeScale);
+                state.Update(Time.deltaTime);
             }
         }
-
-        public void LateUpdate()
-        {
-        }
     }
 
-    public class SkeletonUtility : MonoBehaviour
-    {
-    }
+    public class SkeletonUtility : MonoBehaviour { }
 
     public class SkeletonUtilityBone : MonoBehaviour
     {
@@ -454,8 +429,6 @@ namespace Spine.Unity.Modules
         public string startingBoneName = "";
         public int colliderLayer;
 
-        public Rigidbody2D RootRigidbody { get; private set; }
-
         public void Apply()
         {
             string boneName = string.IsNullOrEmpty(startingBoneName) ? "root" : startingBoneName;
@@ -466,7 +439,10 @@ namespace Spine.Unity.Modules
                 bone.SetParent(transform, false);
             }
             bone.gameObject.layer = colliderLayer;
-            RootRigidbody = bone.GetComponent<Rigidbody2D>() ?? bone.gameObject.AddComponent<Rigidbody2D>();
+            if (bone.GetComponent<Rigidbody2D>() == null)
+            {
+                bone.gameObject.AddComponent<Rigidbody2D>();
+            }
         }
     }
 }

@@ -21,8 +21,6 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 
-        public void RemoveAllListeners() { listeners.Clear(); }
-
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
@@ -35,23 +33,14 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour
-    {
-        public Color color = Color.white;
-        public bool raycastTarget = true;
-    }
-
-    public class Image : Graphic
+    public class Image : MonoBehaviour
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
-    public class Text : Graphic
+    public class Text : MonoBehaviour
     {
         public string text;
-        public Font font;
-        public int fontSize = 14;
     }
 
     public class Button : MonoBehaviour
@@ -60,8 +49,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
         [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
+        public class ButtonClickedEvent : UnityEvent { }
     }
 }
