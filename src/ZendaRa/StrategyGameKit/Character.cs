@@ -1346,9 +1346,6 @@ namespace ZendaRa.StrategyGameKit
             {
                 CurrentSpeedDirection = Direction.None;
             }
-            // Scale and sorting are refreshed after every move so depth follows the new Y at once.
-            ChangeScale();
-            ChangeSortingOrder();
             // Measured after the slow is applied, so it reports the actual distance moved this
             // call.
             CurrentSpeed = Mathf.Sqrt(x * x + y * y); //实际速度
@@ -1400,6 +1397,9 @@ namespace ZendaRa.StrategyGameKit
             {
                 transform.position = new Vector3(WORLD_RIGHT_LIMIT, transform.position.y, 0);
             }
+            // Scale and sorting are refreshed after every move so depth follows the new Y at once.
+            ChangeScale();
+            ChangeSortingOrder();
         }
 
         public virtual void AddVelocity(float x, float y)
