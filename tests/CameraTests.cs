@@ -37,28 +37,50 @@ public class CameraTests
         Assert.Equal(6.3f, camera.orthographicSize, 2);
         Assert.Equal(1.65f, background.localScale.x, 2);
 
-        move.smallCameraShakeConfig = new CameraShakeConfig { shakeAmount = 0.2f, decreaseFactor = 1f, shakeTime = 0.5f };
-        move.SetCameraSmallShake();
-        Vector3 before = camera.transform.position;
-        Game.Wait(0.1f);
-        Assert.Equal(CameraMode.Shake, move.CameraMode);
-        Assert.NotEqual(before, camera.transform.position);
-        Game.Wait(0.5f);
-        Assert.Equal(CameraMode.FollowTarget_Point, move.CameraMode);
+        // The asset's shakes move the camera for their time, the big one further, then it follows again.
+        float small = Shake(move, move.SetCameraSmallShake, move.smallCameraShakeConfig.shakeTime);
+        float big = Shake(move, move.setCameraBigShake, move.bigCameraShakeConfig.shakeTime);
+        Assert.True(small > 0f);
+        Assert.True(big > small);
+        Game.Wait(1f);
+        Assert.Equal(player.position.x + 1.5f, camera.transform.position.x, 1);
 
-        // Fighters 8 apart with 2 on each side: 12 wide, centred between them, time slowed.
-        move.zoomConfig = new ZoomConfig { sideLength = 2f, orthogMin = 3f, orthogMax = 8f, positionMin = 0f, positionMax = 1f, zoomSpeed = 1f, timeScale = 0.5f, zoomTime = 0.5f };
+        // The asset's zoom: eases to the span of two fighters 8 apart and slows time, then follows again.
+        ZoomConfig zoom = move.zoomConfig;
+        Vector3 from = player.position;
+        move.SetSceneZoom(from, from + new Vector3(8f, 0f, 0f));
         move.SetCameraMode(CameraMode.Zoom, player);
-        move.SetSceneZoom(new Vector3(0f, -1.5f, 0f), new Vector3(8f, -1.5f, 0f));
-        Game.Wait(1f / 60f);
-        float size = 12f * Screen.height / Screen.width * 0.5f;
-        Assert.Equal(size, camera.orthographicSize, 3);
-        Assert.Equal(4f, camera.transform.position.x, 3);
-        Assert.Equal((size - 3f) / 8f, camera.transform.position.y, 3);
-        Assert.Equal(0.5f, Time.timeScale);
-        Game.Wait(1.1f);
-        Assert.Equal(1f, Time.timeScale);
+        Game.Wait(1f);
+        float size = (2f * zoom.sideLength + 8f) * Screen.height / Screen.width * 0.5f;
+        Assert.Equal(size, camera.orthographicSize, 1);
+        Assert.Equal(from.x + 4f, camera.transform.position.x, 1);
+        Assert.Equal(zoom.timeScale, Time.timeScale, 1);
+        for (int i = 0; i < 600 && move.CameraMode == CameraMode.Zoom; i++) Game.Wait(1f / 60f);
         Assert.Equal(CameraMode.FollowTarget_Point, move.CameraMode);
+        Assert.Equal(1f, Time.timeScale);
+        Game.Run("hold C 1");
+        Game.Wait(1f);
+        Assert.Equal(player.position.x + 1.5f, camera.transform.position.x, 1);
+    }
+
+    /// <summary>
+    /// Starts a shake and returns how far the camera travelled while it lasted.
+    /// </summary>
+    static float Shake(CameraMove move, Action start, float time)
+    {
+        start();
+        float path = 0f;
+        Vector3 last = Camera.main.transform.position;
+        for (int i = 0; i < (int)(time * 60f) - 1; i++)
+        {
+            Game.Wait(1f / 60f);
+            Assert.Equal(CameraMode.Shake, move.CameraMode);
+            path += (Camera.main.transform.position - last).magnitude;
+            last = Camera.main.transform.position;
+        }
+        Game.Wait(0.05f);
+        Assert.Equal(CameraMode.FollowTarget_Point, move.CameraMode);
+        return path;
     }
 
     [Fact]

@@ -48,6 +48,9 @@ public class FightTests
         Assert.True(loader.OpponentTeamList[0].isBase);
         Assert.Equal(new Vector3(-5f, -1.5f, 0f), FightSceneManager.Instance.Player.transform.position);
         Assert.True(FightSceneManager.Instance.Player.isLeaderPlayer);
+        // Both bases stand at y -1, so they draw at order 128, behind the units lower down.
+        Assert.Equal(128, loader.PlayerTeamList[0].GetComponentInChildren<MeshRenderer>().sortingOrder);
+        Assert.Equal(128, loader.OpponentTeamList[0].GetComponentInChildren<MeshRenderer>().sortingOrder);
         // Lanes from the global data: -2 and three steps of 0.6.
         Assert.Equal(-2f, loader.GROUND_Y_MIN, 3);
         Assert.Equal(-0.2f, loader.GROUND_Y_MAX, 3);

@@ -64,8 +64,14 @@ namespace ZendaRa
             // The bases come first, so each is the first of its team list: the target of last
             // resort of CharacterLoader.GetNesrestCharacter.
             List<CharacterData> characterDataList = StrategyGameData.Instance.characterDataConfig.characterDataList;
-            CharacterLoader.Instance.GenerateOneUnit(characterDataList[characterDataList.Count - 1], TeamType.Opponent).transform.position = enemyBasePosition;
-            CharacterLoader.Instance.GenerateOneUnit(characterDataList[characterDataList.Count - 2], TeamType.Player).transform.position = playerBasePosition;
+            // Each base's sorting order was worked out at the pool position, so it is refreshed once
+            // the base stands in its place.
+            Character enemyBase = CharacterLoader.Instance.GenerateOneUnit(characterDataList[characterDataList.Count - 1], TeamType.Opponent);
+            enemyBase.transform.position = enemyBasePosition;
+            enemyBase.ChangeSortingOrder();
+            Character playerBase = CharacterLoader.Instance.GenerateOneUnit(characterDataList[characterDataList.Count - 2], TeamType.Player);
+            playerBase.transform.position = playerBasePosition;
+            playerBase.ChangeSortingOrder();
             Player = CharacterLoader.Instance.GeneratePlayer(playerBornPosition);
 
             Singleton<UIManager>.Instance.Init();
