@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Spine.Unity;
 using UnityEngine;
 using Xunit;
 using ZendaRa;
@@ -57,5 +58,41 @@ public class ArcherTests
         Assert.InRange(charge, 0.05f, 0.3f);
         Game.Run("tap 1000 800");
         Assert.InRange(arm.Speed, 10f + charge * 10f, 10f + (float)Math.Pow(Math.Pow(charge, 1.0 / 3) + 0.05, 3) * 10f);
+    }
+
+    static string Tap(string button, float seconds)
+    {
+        Vector3 point = Camera.main.WorldToScreenPoint(Game.Find("UIRoot/FightView/" + button).position);
+        return "tap " + (int)point.x + " " + (int)point.y + " " + seconds;
+    }
+
+    [Fact]
+    public void MoveButtonsWalkTheArcherFireNoArrowAndStayOnScreen()
+    {
+        FightTests.Fight();
+        Character player = FightSceneManager.Instance.Player;
+        SkeletonAnimation legs = player.transform.Find("Leg").GetComponent<SkeletonAnimation>();
+        string right = Tap("right", 1f);
+        string squad = Tap("box_combat/0", 0f);
+        // A step each frame the button is held (61 frames), at the forward and back speeds.
+        Game.Run(right);
+        Assert.Equal(-5f + 61 * 2f / 60f, player.transform.position.x, 2);
+        Assert.Equal("IDLE", legs.AnimationName);
+        Game.Run(Tap("left", 1f));
+        Assert.Equal(-5f + 61 * 0.5f / 60f, player.transform.position.x, 2);
+        Assert.Empty(Arrows(player));
+
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(Game.Find("UIRoot/FightView/right").position));
+        Input.SetMouseButton(0, true);
+        Game.Wait(5f);
+        Assert.Equal("MOBILE", legs.AnimationName);
+        Input.SetMouseButton(0, false);
+        Game.Wait(1f);
+        // After the walk the HUD holds its screen points, and the buttons still move the archer.
+        Assert.Equal(right, Tap("right", 1f));
+        Assert.Equal(squad, Tap("box_combat/0", 0f));
+        float x = player.transform.position.x;
+        Game.Run(Tap("left", 1f));
+        Assert.Equal(x - 61 * 1.5f / 60f, player.transform.position.x, 2);
     }
 }

@@ -126,6 +126,9 @@ public class DropEndlessGuideTests
         Assert.True(Game.Find("UIRoot/FightView/GuideMask").gameObject.activeSelf);
         Assert.Equal(100, button.GetComponent<Canvas>().sortingOrder);
 
+        // A tap away from the highlighted button does not end the step; one on its point does.
+        Game.Run("tap 960 540");
+        Assert.Equal(0f, Time.timeScale);
         Vector3 screen = Camera.main.WorldToScreenPoint(button.position);
         Game.Run("tap " + (int)screen.x + " " + (int)screen.y);
         Assert.Equal(1f, Time.timeScale);

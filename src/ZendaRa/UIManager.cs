@@ -36,6 +36,10 @@ namespace ZendaRa
                 {
                     root = new GameObject("UIRoot");
                     root.tag = "UIRoot";
+                    // The scene's UI canvas, drawn through the main camera so that it stays on screen.
+                    Canvas canvas = root.AddComponent<Canvas>();
+                    canvas.renderMode = RenderMode.ScreenSpaceCamera;
+                    canvas.worldCamera = Camera.main;
                 }
                 ui = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(uiType.Path));
                 ui.name = uiType.Name;

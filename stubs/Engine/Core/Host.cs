@@ -89,8 +89,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Time, input, Start of new behaviours, FixedUpdate, the physics step (bodies,
-        /// then triggers), Update, coroutines, Invoke timers, tweens, LateUpdate, then the destroys
-        /// and a pending scene load.
+        /// then triggers), Update, coroutines, Invoke timers, tweens, LateUpdate, the screen-space
+        /// canvases to their cameras, then the destroys and a pending scene load.
         /// </summary>
         public static void Frame(float deltaTime)
         {
@@ -111,6 +111,7 @@ namespace UnityEngine
                 StepTimers();
                 DG.Tweening.DOTween.Step(Time.deltaTime);
                 Broadcast(m => m.LateUpdate);
+                Canvas.FollowCameras();
             }
             finally
             {

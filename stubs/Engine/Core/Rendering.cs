@@ -42,6 +42,23 @@ namespace UnityEngine
         public bool overrideSorting;
         public string sortingLayerName = "Default";
         public int sortingOrder;
+
+        /// <summary>
+        /// A Screen Space - Camera canvas stays on screen as in Unity: after LateUpdate it takes its
+        /// camera's x and y. Its scale is the prefab's own.
+        /// </summary>
+        internal static void FollowCameras()
+        {
+            foreach (GameObject go in Host.objects.ToArray())
+            {
+                Canvas canvas = go.GetComponent<Canvas>();
+                if (canvas != null && canvas.renderMode == RenderMode.ScreenSpaceCamera && canvas.worldCamera != null)
+                {
+                    Vector3 camera = canvas.worldCamera.transform.position;
+                    go.transform.position = new Vector3(camera.x, camera.y, go.transform.position.z);
+                }
+            }
+        }
     }
 
     /// <summary>
