@@ -80,8 +80,8 @@ public class GuideManager : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             TimeManager.Instance.UnPause(ignoreCountDown: true);
-            // isGuiding is switched on for only 0.1 s around the scripted shot, see
-            // Scene2_WaitForNext.
+            // isGuiding stays on until the guided arrow lands: CharacterHurtBox.Damage clears it on
+            // that hit, and CharacterHurtBox.Init when the unit is reused.
             enemy100.transform.Find("Skeleton").GetComponent<CharacterHurtBox>().isGuiding = true;
             player.GetComponent<ArmController>().GuideShoot(enemy100);
             Destroy(guideTip);
@@ -95,7 +95,6 @@ public class GuideManager : MonoBehaviour
     private IEnumerator Scene2_WaitForNext()
     {
         yield return new WaitForSeconds(0.1f);
-        enemy100.transform.Find("Skeleton").GetComponent<CharacterHurtBox>().isGuiding = false;
 
         // If no fight candidates exist, the combat-button steps are marked done and skipped.
         if (FightView.Instance.fightCandidateList.Count >0)

@@ -116,11 +116,10 @@ public class DropEndlessGuideTests
 
         Game.Run("tap 960 300");
         Assert.Equal(1f, Time.timeScale);
-        // The guided shot: max speed + 1, the guiding flag on for 0.1 s.
+        // The guided shot: max speed + 1, the guiding flag on until its arrow lands.
         Assert.Equal(21f, player.GetComponent<ArmController>().Speed);
         Assert.True(second.Skeleton.GetComponent<CharacterHurtBox>().isGuiding);
         Game.Wait(0.15f);
-        Assert.False(second.Skeleton.GetComponent<CharacterHurtBox>().isGuiding);
         Assert.Equal(0f, Time.timeScale);
         Transform button = Game.Find("UIRoot/FightView/box_combat/0");
         Assert.True(Game.Find("UIRoot/FightView/GuideMask").gameObject.activeSelf);
@@ -133,6 +132,10 @@ public class DropEndlessGuideTests
         Game.Wait(0.1f);
         Assert.Null(FightSceneManager.Instance.GetComponent<GuideManager>());
         Assert.True(PlayerPrefs.HasKey(KeyCenter.GUIDE_IS_OVER));
+        // The arrow, held in the air by the pause, kills the paused opponent in any lane.
+        Game.Wait(0.3f);
+        Assert.Equal(0f, second.Blood);
+        Assert.True(second.IsDead);
         Game.Boot("FightScene", "1001", "Normal", Game.Saves);
         Assert.Null(FightSceneManager.Instance.GetComponent<GuideManager>());
     }
