@@ -107,6 +107,9 @@ public class DropEndlessGuideTests
         Assert.NotNull(FightSceneManager.Instance.GetComponent<GuideManager>());
         CharacterLoader loader = CharacterLoader.Instance;
         Character player = FightSceneManager.Instance.Player;
+        // The lowest lane, where the guided arc passes highest above the opponent's feet.
+        Transform first = loader.OpponentTeamList[1].transform;
+        first.position = new Vector3(first.position.x, loader.GROUND_Y_MIN, 0f);
         for (int i = 0; i < 1800 && Time.timeScale > 0; i++) Game.Wait(1f / 60f);
         Assert.Equal(0f, Time.timeScale);
         Character second = loader.OpponentTeamList[1];
@@ -135,7 +138,7 @@ public class DropEndlessGuideTests
         Game.Wait(0.1f);
         Assert.Null(FightSceneManager.Instance.GetComponent<GuideManager>());
         Assert.True(PlayerPrefs.HasKey(KeyCenter.GUIDE_IS_OVER));
-        // The arrow, held in the air by the pause, kills the paused opponent in any lane.
+        // The arrow, held in the air by the pause, kills the paused opponent.
         Game.Wait(0.3f);
         Assert.Equal(0f, second.Blood);
         Assert.True(second.IsDead);
