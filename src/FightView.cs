@@ -6,7 +6,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// The fight HUD: the gold and diamond counters (endless/box_gold/Text, endless/box_diamond/Text)
+/// The fight HUD: the gold and diamond counters (endless/box_gold/Text, endless/box_diamond/Text),
 /// under box_combat one button per squad hero (named 0, 1...) that brings that hero in, and the
 /// left and right buttons that move the archer.
 /// </summary>
@@ -23,6 +23,7 @@ public class FightView : BaseView
     private Text diamondText;
     private BoxCollider2D leftButton;
     private BoxCollider2D rightButton;
+    private PlayerController playerController;
 
     public override void InitOnce()
     {
@@ -32,6 +33,7 @@ public class FightView : BaseView
         fightCandidateList = StrategyGameData.Instance.fightCandidateConfig.FightCandidateList;
         leftButton = transform.Find("left").GetComponent<BoxCollider2D>();
         rightButton = transform.Find("right").GetComponent<BoxCollider2D>();
+        playerController = FightSceneManager.Instance.Player.GetComponent<PlayerController>();
         Transform box_combat = transform.Find("box_combat");
         GameObject itemPrefab = Resources.Load("View/Fight/CombatItem") as GameObject;
         for (int i = 0; i < fightCandidateList.Count; i++)
@@ -53,11 +55,10 @@ public class FightView : BaseView
     /// </summary>
     private void Update()
     {
-        PlayerController player = FightSceneManager.Instance.Player.GetComponent<PlayerController>();
         Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         int status = Input.GetMouseButton(0) ? 0 : Input.GetMouseButtonUp(0) ? 1 : -1;
-        if (leftButton.OverlapPoint(point)) player.LeftMove(status);
-        if (rightButton.OverlapPoint(point)) player.RightMove(status);
+        if (leftButton.OverlapPoint(point)) playerController.LeftMove(status);
+        if (rightButton.OverlapPoint(point)) playerController.RightMove(status);
     }
 
     private void OnDestroy()

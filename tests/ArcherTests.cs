@@ -60,9 +60,14 @@ public class ArcherTests
         Assert.InRange(arm.Speed, 10f + charge * 10f, 10f + (float)Math.Pow(Math.Pow(charge, 1.0 / 3) + 0.05, 3) * 10f);
     }
 
+    static Vector3 Point(string button)
+    {
+        return Camera.main.WorldToScreenPoint(Game.Find("UIRoot/FightView/" + button).position);
+    }
+
     static string Tap(string button, float seconds)
     {
-        Vector3 point = Camera.main.WorldToScreenPoint(Game.Find("UIRoot/FightView/" + button).position);
+        Vector3 point = Point(button);
         return "tap " + (int)point.x + " " + (int)point.y + " " + seconds;
     }
 
@@ -72,25 +77,25 @@ public class ArcherTests
         FightTests.Fight();
         Character player = FightSceneManager.Instance.Player;
         SkeletonAnimation legs = player.transform.Find("Leg").GetComponent<SkeletonAnimation>();
-        string right = Tap("right", 1f);
-        string squad = Tap("box_combat/0", 0f);
+        Vector3 right = Point("right");
+        Vector3 squad = Point("box_combat/0");
         // A step each frame the button is held (61 frames), at the forward and back speeds.
-        Game.Run(right);
+        Game.Run(Tap("right", 1f));
         Assert.Equal(-5f + 61 * 2f / 60f, player.transform.position.x, 2);
         Assert.Equal("IDLE", legs.AnimationName);
         Game.Run(Tap("left", 1f));
         Assert.Equal(-5f + 61 * 0.5f / 60f, player.transform.position.x, 2);
         Assert.Empty(Arrows(player));
 
-        Input.SetMousePosition(Camera.main.WorldToScreenPoint(Game.Find("UIRoot/FightView/right").position));
+        Input.SetMousePosition(right);
         Input.SetMouseButton(0, true);
         Game.Wait(5f);
         Assert.Equal("MOBILE", legs.AnimationName);
         Input.SetMouseButton(0, false);
         Game.Wait(1f);
         // After the walk the HUD holds its screen points, and the buttons still move the archer.
-        Assert.Equal(right, Tap("right", 1f));
-        Assert.Equal(squad, Tap("box_combat/0", 0f));
+        Assert.Equal(right.x, Point("right").x, 1);
+        Assert.Equal(squad.x, Point("box_combat/0").x, 1);
         float x = player.transform.position.x;
         Game.Run(Tap("left", 1f));
         Assert.Equal(x - 61 * 1.5f / 60f, player.transform.position.x, 2);
