@@ -54,7 +54,7 @@ public class AIController : MonoBehaviour
 
     void DoAttack()
     {
-        float rand = UnityEngine.Random.Range(0, 1);
+        float rand = UnityEngine.Random.Range(0f, 1f);
         if (rand < aiData.triggerChance)
         {
             Vector3 src = this.character.transform.position;

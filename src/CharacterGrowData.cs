@@ -5,10 +5,7 @@
 public class CharacterGrowData
 {
     public string characterId;
-    /// <summary>
-    /// Three digits ("002"), so characterId + level is the key the home carousel builds.
-    /// </summary>
-    public string level;
+    public int level;
     public float attack;
     public float defence;
     public float hp;

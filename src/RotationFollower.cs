@@ -6,8 +6,8 @@ using Random = UnityEngine.Random;
 
 
 /// <summary>
-/// Each frame, adds the parent's offset from initRotation on one axis to a chosen axis of every
-/// listed unit.
+/// Each frame, sets a chosen axis of every listed unit to its own initRotation plus the parent's
+/// offset from initRotation on one axis.
 /// </summary>
 public class RotationFollower : MonoBehaviour {
 
@@ -38,16 +38,15 @@ public class RotationFollower : MonoBehaviour {
                     switch (RotationFollowUnitList[i].axis)
                     {
                         case Axis.X:
-                            // The offset is added to the unit's current angle rather than
-                            // assigned. With parent x at 30 and initRotation 10, the unit gains 20
-                            // degrees every frame until the parent returns to 10.
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x + (this.transform.rotation.eulerAngles.x - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
+                            // The offset is added to the unit's own initRotation. With parent x
+                            // at 30 and initRotation 10, a unit whose initRotation is 5 stands at 25.
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.x - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
                             break;
                         case Axis.Y:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y + (this.transform.rotation.eulerAngles.x - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.x - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
                             break;
                         case Axis.Z:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z + (this.transform.rotation.eulerAngles.x - initRotation));
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.x - initRotation));
                             break;
                     }
                     break;
@@ -55,13 +54,13 @@ public class RotationFollower : MonoBehaviour {
                     switch (RotationFollowUnitList[i].axis)
                     {
                         case Axis.X:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x + (this.transform.rotation.eulerAngles.y - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.y - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
                             break;
                         case Axis.Y:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y + (this.transform.rotation.eulerAngles.y - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.y - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
                             break;
                         case Axis.Z:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z + (this.transform.rotation.eulerAngles.y - initRotation));
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.y - initRotation));
                             break;
                     }
                     break;
@@ -69,13 +68,13 @@ public class RotationFollower : MonoBehaviour {
                     switch (RotationFollowUnitList[i].axis)
                     {
                         case Axis.X:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x + (this.transform.rotation.eulerAngles.z - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.z - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
                             break;
                         case Axis.Y:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y + (this.transform.rotation.eulerAngles.z - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.z - initRotation), RotationFollowUnitList[i].unit.rotation.eulerAngles.z);
                             break;
                         case Axis.Z:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].unit.rotation.eulerAngles.z + (this.transform.rotation.eulerAngles.z - initRotation));
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(RotationFollowUnitList[i].unit.rotation.eulerAngles.x, RotationFollowUnitList[i].unit.rotation.eulerAngles.y, RotationFollowUnitList[i].initRotation + (this.transform.rotation.eulerAngles.z - initRotation));
                             break;
                     }
                     break;

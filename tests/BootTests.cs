@@ -37,10 +37,12 @@ public class BootTests
         Game.Boot();
         IapProduct gold = ZendaRaData.Instance.iapProductDataDictionary["gold1"];
         Assert.Equal(Application.identifier + ".gold1", gold.iapKey);
+        ZendaRaData.Instance.Init();
+        Assert.Equal(Application.identifier + ".gold1", gold.iapKey);
         Assert.Equal(ZendaRaData.Instance.iapProductDataList.Count, ZendaRaData.Instance.iapProductDataDictionary.Count);
         StrategyGameData data = StrategyGameData.Instance;
         Indexed(data.characterDataConfig.characterDataList, data.characterDataConfig.characterDataDictionary, d => d.Id);
-        Indexed(data.characterGrowDataConfig.characterGrowDataList, data.characterGrowDataConfig.characterGrowDataDictionary, d => d.characterId + d.level);
+        Indexed(data.characterGrowDataConfig.characterGrowDataList, data.characterGrowDataConfig.characterGrowDataDictionary, d => d.characterId + d.level.ToString("D3"));
         Indexed(data.weaponConfig.weaponDataList, data.weaponConfig.weaponDataDictionary, d => d.id);
         Indexed(data.equipConfig.equipDataList, data.equipConfig.equipDataDictionary, d => d.id);
         Indexed(data.globalDataConfig.globalDataList, data.globalDataConfig.globalDataDictionary, d => d.id);
@@ -53,6 +55,10 @@ public class BootTests
         Indexed(data.attackDataConfig.damageBoxDataList, data.attackDataConfig.damageBoxDataDictionary, d => d.id);
         Indexed(data.attackDataConfig.buffDataList, data.attackDataConfig.buffDataDictionary, d => d.id);
         Assert.Equal("2", data.characterGrowDataConfig.characterGrowDataDictionary["101002"].skeletonName);
+        // Ids of different length whose digits and level would join alike keep keys of their own.
+        CharacterGrowDataConfig grow = new CharacterGrowDataConfig { characterGrowDataList = new List<CharacterGrowData> { new CharacterGrowData { characterId = "1", level = 12 }, new CharacterGrowData { characterId = "11", level = 2 } } };
+        grow.Init();
+        Assert.Equal(new[] { "1012", "11002" }, grow.characterGrowDataDictionary.Keys);
     }
 
     static void Indexed<T>(List<T> list, Dictionary<string, T> dictionary, Func<T, string> id) where T : class

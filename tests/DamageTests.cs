@@ -64,6 +64,24 @@ public class DamageTests
     }
 
     [Fact]
+    public void ASingleTargetBoxHitsTheNearestWhereItsOwnHurtBoxIsTouched()
+    {
+        FightTests.Fight();
+        Character player = FightSceneManager.Instance.Player;
+        // The farther one (the older pooled object, so hit first) is touched at the body; the
+        // nearer one only at the head.
+        Character near = FightTests.Spawn("10201", TeamType.Opponent, 2f, -2f);
+        Character far = FightTests.Spawn("10201", TeamType.Opponent, 3f, -1.5f);
+        FightSceneManager.Instance.GameEnd = true;
+        Game.Wait(0.15f);
+        StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary["300111"].boxSize = new Vector2(1.3f, 0.2f);
+        Box("300111", player).transform.position = new Vector3(2.55f, 0.2f, 0f);
+        Game.Wait(1f / 60f);
+        Assert.Equal(120f, far.Blood);
+        Assert.Equal(120f - 28f, near.Blood);
+    }
+
+    [Fact]
     public void BoxesHitOnlyAllowedTeamsAndKindsKnockBackAndSlow()
     {
         FightTests.Fight();

@@ -108,5 +108,8 @@ public class FightTests
         Assert.Same(enemy, again);
         Assert.False(again.IsDead);
         Assert.Equal(1f, bloodUp.localScale.x);
+        // An opponent brought in without NPC data takes the stats of its hero.
+        Character bare = CharacterLoader.Instance.GenerateOneUnit(StrategyGameData.Instance.characterDataConfig.characterDataDictionary["101"], TeamType.Opponent, new BornConfig(new Vector3(5f, -1.5f, 0f)));
+        Assert.Equal(new[] { 12f, 2f, 80f, 80f }, new[] { bare.AttackValue, bare.DefenceValue, bare.MaxBlood, bare.Blood });
     }
 }

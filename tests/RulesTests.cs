@@ -19,8 +19,9 @@ public class RulesTests
         XJEventManager events = new XJEventManager();
         List<object> heard = new List<object>();
         EventHandler handler = (sender, args) => heard.Add(sender);
+        EventHandler second = (sender, args) => heard.Add("second");
         events.AddListener(XJEventType.CHANGE_GOLD, handler);
-        events.AddListener(XJEventType.CHANGE_GOLD, (sender, args) => heard.Add("second"));
+        events.AddListener(XJEventType.CHANGE_GOLD, second);
         events.PostNotification(XJEventType.CHANGE_GOLD, "now", EventArgs.Empty);
         MonoBehaviour owner = new GameObject("owner").AddComponent<PoolObject>();
         events.PostNotificationDelay(XJEventType.CHANGE_GOLD, "later", EventArgs.Empty, owner, 0.5f);
@@ -31,6 +32,10 @@ public class RulesTests
         events.RemoveListener(XJEventType.CHANGE_GOLD, handler);
         events.PostNotification(XJEventType.CHANGE_GOLD, "gone", EventArgs.Empty);
         Assert.Equal(new object[] { "now", "second", "later", "second", "second" }, heard);
+        // With the last listener gone a post finds no listener and is dropped.
+        events.RemoveListener(XJEventType.CHANGE_GOLD, second);
+        events.PostNotification(XJEventType.CHANGE_GOLD, "none", EventArgs.Empty);
+        Assert.Equal(5, heard.Count);
     }
 
     [Fact]

@@ -56,9 +56,12 @@ namespace ZendaRa
         {
             if (xjEventDictionary.ContainsKey(eventType))
             {
-                // Removing the last callback leaves the key mapped to a null delegate; only
-                // RemoveAllListener deletes the key.
+                // Removing the last callback deletes the key, so a later post finds no listener.
                 xjEventDictionary[eventType] -= callback;
+                if (xjEventDictionary[eventType] == null)
+                {
+                    xjEventDictionary.Remove(eventType);
+                }
             }
             else
             {

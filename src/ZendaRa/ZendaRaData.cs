@@ -146,11 +146,14 @@ namespace ZendaRa
             // Instance is assigned here rather than on load, so it stays unset until Init runs.
             Instance = this;
             // Edits the list entries in place: with identifier "a.b.c", an iapKey of "gold"
-            // becomes "a.b.c.gold". Running Init again adds the prefix a second time.
+            // becomes "a.b.c.gold". Running Init again leaves a prefixed key as it is.
             for (int i = 0; i < iapProductDataList.Count; i++)
             {
                 IapProduct iapProduct = iapProductDataList[i];
-                iapProduct.iapKey = Application.identifier + "." + iapProduct.iapKey;
+                if (!iapProduct.iapKey.StartsWith(Application.identifier + "."))
+                {
+                    iapProduct.iapKey = Application.identifier + "." + iapProduct.iapKey;
+                }
             }
             // Keyed by id, not iapKey; two products with the same id make ToDictionary throw.
             iapProductDataDictionary = iapProductDataList.ToDictionary(dd => dd.id, dd => dd);

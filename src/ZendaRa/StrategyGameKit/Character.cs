@@ -616,7 +616,7 @@ namespace ZendaRa.StrategyGameKit
                 {
                     CalculateProperties(npcData);
                 }
-                if (isBase)
+                if (isBase || npcData == null)
                 {
                     CalculateProperties(characterData);
                 }

@@ -12,10 +12,10 @@ namespace ZendaRa.StrategyGameKit  {
         public Dictionary<string, CharacterGrowData> characterGrowDataDictionary;
 
         public void Init() {
-            // Key is characterId concatenated with level, so id "1" level 12 and id "11" level 2
-            // both give "112" and make ToDictionary throw.
+            // Key is characterId followed by the level in three digits, as the home carousel
+            // builds it: id "1" level 12 gives "1012" and id "11" level 2 gives "11002".
             characterGrowDataDictionary = characterGrowDataList.ToDictionary(
-                cd => ( cd.characterId + cd.level.ToString() ),
+                cd => ( cd.characterId + cd.level.ToString("D3") ),
                 cd => cd
             );
         }

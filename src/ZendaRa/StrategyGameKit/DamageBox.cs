@@ -278,7 +278,9 @@ namespace ZendaRa.StrategyGameKit
 					float temp = Mathf.Abs(currentX - targetCharacterHurBoxArray[i].transform.position.x);
 					if (Mathf.Abs(temp - value) < range)
 					{
-						// Compacting in place is valid because filterNumber never passes i.
+						// Compacting in place is valid because filterNumber never passes i. Each
+						// target keeps its own collider tag.
+						hurtPosition[filterNumber] = hurtPosition[i];
 						targetCharacterHurBoxArray[filterNumber++] = targetCharacterHurBoxArray[i];
 					}
 				}

@@ -414,14 +414,14 @@ projectileData.speed * Mathf.Sin(projectileData.degree * Mathf.PI / 180));
 
         private void HideAllParticle()
         {
-            for (int j = 0; j < transform.childCount; j++)
+            for (int j = 0; j < transform.GetChild(0).childCount; j++)
             {
                 transform.GetChild(0).GetChild(j).gameObject.SetActive(false);
             }
         }
         private void ShowAllParticle()
         {
-            for (int j = 0; j < transform.childCount; j++)
+            for (int j = 0; j < transform.GetChild(0).childCount; j++)
             {
                 transform.GetChild(0).GetChild(j).gameObject.SetActive(true);
             }
