@@ -44,7 +44,8 @@ public class Collisioner : MonoBehaviour
         if (teamType == TeamType.Player && collider.gameObject.layer == EnemyLayer 
             && this.gameObject.tag.Equals("Body")
             && collider.gameObject.tag.Equals("Body")
-            && !collider.GetCharacter().isLeaderPlayer)
+            && !collider.GetCharacter().isLeaderPlayer
+            && !character.isLeaderPlayer)
         {
             // A player unit is moved back along negative x, and an opponent along positive x.
             character.Translate(-character.CharacterData.speed_forward * Time.deltaTime, 0);

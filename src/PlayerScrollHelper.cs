@@ -117,9 +117,8 @@ public class PlayerScrollHelper : MonoBehaviour
             {
                 string itemPath = "Prefab/Character/" + characterDataList[i].resourceFileName;
                 GameObject item = Resources.Load(itemPath) as GameObject;
-                // Locked heroes use the stored Level without the + 1 used for unlocked ones, so
-                // their key is built from a level one lower.
-                int level = StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterDataList[i].Id].Level;
+                // Locked heroes use stored Level + 1 too, as unlocked ones do.
+                int level = StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterDataList[i].Id].Level + 1;
                 string mLevel = level.ToString("D3");
                 if (level >= 2)
                 {

@@ -76,7 +76,7 @@ namespace ZendaRa
             pause = false;
         }
 
-        private void Destroy()
+        private void OnDestroy()
         {
             Instance = null;
         }
@@ -315,10 +315,10 @@ namespace ZendaRa
                         if (shakeTime > 0f)
                         {
                             // The Vector2 converts to a Vector3 with z = 0, so camera depth is
-                            // untouched. Each frame adds a fresh random offset of at most
-                            // shakeAmount to the current position.
+                            // untouched. Each frame puts the camera a fresh random offset of at
+                            // most shakeAmount from where the shake started.
                             shakeShift = Random.insideUnitCircle * cameraShakeConfig.shakeAmount;
-                            transform.position += shakeShift;
+                            transform.position = shakeStartPosition + shakeShift;
                             // decreaseFactor sets how fast the timer runs out: a value of 2 ends
                             // the shake in half of shakeTime. When the shake is started through
                             // SetCameraShake, the mode is also switched away after shakeTime
@@ -389,8 +389,8 @@ namespace ZendaRa
             float sceneLength = 2 * zoomConfig.sideLength + Mathf.Abs(player.x - opponent.x);
             orthSize = sceneLength * orthFractor;
             float positionX = player.x + sceneLength * 0.5f - zoomConfig.sideLength;
-            // Y grows with orthSize and equals positionMin when orthSize is zoomConfig.orthogMin.
-            float positionY = zoomConfig.positionMin + ((orthSize - zoomConfig.orthogMin) / zoomConfig.orthogMax) * (zoomConfig.positionMax - zoomConfig.positionMin);
+            // Y grows with orthSize: positionMin at zoomConfig.orthogMin, positionMax at orthogMax.
+            float positionY = zoomConfig.positionMin + ((orthSize - zoomConfig.orthogMin) / (zoomConfig.orthogMax - zoomConfig.orthogMin)) * (zoomConfig.positionMax - zoomConfig.positionMin);
             cameraPosition = transform.position;
             cameraPosition = new Vector3(positionX, positionY, cameraPosition.z);
         }

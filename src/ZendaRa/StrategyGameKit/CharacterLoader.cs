@@ -201,6 +201,11 @@ namespace ZendaRa.StrategyGameKit
             if (npcData.id.Substring(0,3).Equals("999"))
             {
                 prefab.GetComponentInChildren<SkeletonAnimation>().initialSkinName = "default";
+                // A pooled object's skeleton is already built, so it takes the skin now too.
+                SkeletonAnimation defaultRenderer = prefab.GetComponentInChildren<SkeletonAnimation>();
+                defaultRenderer.Skeleton.SetSkin("default");
+                defaultRenderer.Skeleton.SetSlotsToSetupPose();
+                defaultRenderer.AnimationState.Apply(defaultRenderer.Skeleton);
                 return;
             }
             SkeletonAnimation bodyRenderer = prefab.GetComponentInChildren<SkeletonAnimation>();
