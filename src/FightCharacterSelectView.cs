@@ -62,14 +62,14 @@ public class FightCharacterSelectView : ZendaRa.BaseView {
 	    {
 		    // A value of 1 turns off the mask for this one opening only; it is reset to 0 below so
 		    // the next opening uses the mask again.
-		    if (FightCharacterSelectContext.a == 1)
+		    if (FightCharacterSelectContext.withoutMaskOnce == 1)
 		    {
 			    useMask = false;
 		    }
 
 		    base.OnEnter (context);
 		    gameObject.SetActive (true);
-		    FightCharacterSelectContext.a = 0;
+		    FightCharacterSelectContext.withoutMaskOnce = 0;
 	    }
 
 	    public override void OnExit (ZendaRa.BaseContext context)

@@ -33,7 +33,7 @@ public class HomeSceneMainMenuView : ZendaRa.BaseView {
     private string currentEquipId;
     private string originalWeaponId;
     private string originalEquipId;
-    private GameObject obj;
+    private GameObject playerObj;
     private GameObject redPointObj;
 
     private Text diamond1Text;
@@ -127,7 +127,7 @@ public class HomeSceneMainMenuView : ZendaRa.BaseView {
         diamond1Btn.onClick.AddListener(OnClickDiamond);
         signinBtn.onClick.AddListener (OnClickSignin);
         playBtn.onClick.AddListener (OnClickPlay);
-        acitivityBtn.onClick.AddListener(OnClickGold);
+        acitivityBtn.onClick.AddListener(OnClickActivity);
         firstPurchaseBtn.onClick.AddListener(OnClickFirstPurchase);
         fightCharacterSelectBtn.onClick.AddListener(OnClickFightCharacterSelect);
     }
@@ -144,7 +144,7 @@ public class HomeSceneMainMenuView : ZendaRa.BaseView {
         Singleton<ContextManager>.Instance.Push(new BuyCoinContext());
     }
 
-    private void OnClickGold()
+    private void OnClickActivity()
     {
         AudioManager.Instance.PlayTone(ToneType.UI_Click);
         Singleton<ContextManager>.Instance.Push(new AcitivityContext());
@@ -234,7 +234,7 @@ public class HomeSceneMainMenuView : ZendaRa.BaseView {
         // The hero is rebuilt only when the gear changed. The original ids are not updated here,
         // so after one change every later resume rebuilds it too.
         if (originalWeaponId != currentWeaponId || originalEquipId != currentEquipId) {
-            Destroy(obj);
+            Destroy(playerObj);
             GeneratePlayer();
         }
 
@@ -290,20 +290,20 @@ public class HomeSceneMainMenuView : ZendaRa.BaseView {
         playerPrefab.transform.Find("Leg").GetComponent<SkeletonAnimation>().initialSkinName = equipSkinName;
         playerPrefab.transform.Find("Leg/Body").GetComponent<SkeletonAnimation>().initialSkinName = equipSkinName;
         playerPrefab.transform.Find("Leg/Body/Cloak").GetComponent<SkeletonAnimation>().initialSkinName = equipSkinName;
-        obj = (GameObject)Instantiate(playerPrefab);
-        obj.transform.position = new Vector3(-4.2f, 1.5f, 0);
-        obj.transform.localScale = Vector3.one * 1.2f;
-        obj.transform.Find("Leg").GetComponent<SkeletonAnimation>().AnimationName = "IDLE";
+        playerObj = (GameObject)Instantiate(playerPrefab);
+        playerObj.transform.position = new Vector3(-4.2f, 1.5f, 0);
+        playerObj.transform.localScale = Vector3.one * 1.2f;
+        playerObj.transform.Find("Leg").GetComponent<SkeletonAnimation>().AnimationName = "IDLE";
         // Sorting: cloak 0, leg and body 1, bow 3, so the cloak draws behind and the bow in front.
-        obj.transform.Find("Leg").GetComponent<MeshRenderer>().sortingLayerName = "BackGround";
-        obj.transform.Find("Leg").GetComponent<MeshRenderer>().sortingOrder = 1;
-        obj.transform.Find("Leg/Body").GetComponent<SkeletonAnimation>().AnimationName = "IDLE";
-        obj.transform.Find("Leg/Body").GetComponent<MeshRenderer>().sortingLayerName = "BackGround";
-        obj.transform.Find("Leg/Body").GetComponent<MeshRenderer>().sortingOrder = 1;
-        obj.transform.Find("Leg/Body/Bow").GetComponent<MeshRenderer>().sortingLayerName = "BackGround";
-        obj.transform.Find("Leg/Body/Bow").GetComponent<MeshRenderer>().sortingOrder = 3;
+        playerObj.transform.Find("Leg").GetComponent<MeshRenderer>().sortingLayerName = "BackGround";
+        playerObj.transform.Find("Leg").GetComponent<MeshRenderer>().sortingOrder = 1;
+        playerObj.transform.Find("Leg/Body").GetComponent<SkeletonAnimation>().AnimationName = "IDLE";
+        playerObj.transform.Find("Leg/Body").GetComponent<MeshRenderer>().sortingLayerName = "BackGround";
+        playerObj.transform.Find("Leg/Body").GetComponent<MeshRenderer>().sortingOrder = 1;
+        playerObj.transform.Find("Leg/Body/Bow").GetComponent<MeshRenderer>().sortingLayerName = "BackGround";
+        playerObj.transform.Find("Leg/Body/Bow").GetComponent<MeshRenderer>().sortingOrder = 3;
 
-        var cloakGO = obj.transform.Find("Leg/Body/Cloak").gameObject;
+        var cloakGO = playerObj.transform.Find("Leg/Body/Cloak").gameObject;
 
         var cloakSA = cloakGO.GetComponent<SkeletonAnimation>();
         cloakSA.AnimationName = "IDLE";
@@ -311,27 +311,27 @@ public class HomeSceneMainMenuView : ZendaRa.BaseView {
         cloakMR.sortingLayerName = "BackGround";
         cloakMR.sortingOrder = 0;
 
-        obj.transform.Find("Leg/Shadow").gameObject.SetActive(false);      
+        playerObj.transform.Find("Leg/Shadow").gameObject.SetActive(false);      
     
             // Destroy runs at the end of the frame, so the Character read below is still found in
             // this call.
-            Destroy(obj.GetComponent<ZendaRa.StrategyGameKit.AttackMovement>());
-            Destroy(obj.GetComponent<ZendaRa.StrategyGameKit.Character>());
-            Destroy(obj.transform.Find("Leg").GetComponent<ZendaRa.StrategyGameKit.CharacterHurtBox>());
-            Destroy(obj.transform.Find("Leg").GetComponent<ZendaRa.StrategyGameKit.AnimationBridge>());
-            Destroy(obj.transform.Find("Leg").GetComponent<Spine.Unity.SkeletonUtility>());
-            Destroy(obj.transform.Find("Leg").GetComponent<CapsuleCollider2D>());
-            Destroy(obj.transform.Find("Leg/Body").GetComponent<CapsuleCollider2D>());
+            Destroy(playerObj.GetComponent<ZendaRa.StrategyGameKit.AttackMovement>());
+            Destroy(playerObj.GetComponent<ZendaRa.StrategyGameKit.Character>());
+            Destroy(playerObj.transform.Find("Leg").GetComponent<ZendaRa.StrategyGameKit.CharacterHurtBox>());
+            Destroy(playerObj.transform.Find("Leg").GetComponent<ZendaRa.StrategyGameKit.AnimationBridge>());
+            Destroy(playerObj.transform.Find("Leg").GetComponent<Spine.Unity.SkeletonUtility>());
+            Destroy(playerObj.transform.Find("Leg").GetComponent<CapsuleCollider2D>());
+            Destroy(playerObj.transform.Find("Leg/Body").GetComponent<CapsuleCollider2D>());
             
-            Destroy(obj.transform.Find("Leg/Body/SkeletonUtility-Root/root/bone/shenti/shenti2/tou").GetComponent<CircleCollider2D>());
-            Destroy(obj.transform.GetComponent<ArmController>());
-            Destroy(obj.transform.GetComponent<PlayerController>());
+            Destroy(playerObj.transform.Find("Leg/Body/SkeletonUtility-Root/root/bone/shenti/shenti2/tou").GetComponent<CircleCollider2D>());
+            Destroy(playerObj.transform.GetComponent<ArmController>());
+            Destroy(playerObj.transform.GetComponent<PlayerController>());
             
-        CharacterSelectItem selectItem = obj.AddComponent<CharacterSelectItem>();
+        CharacterSelectItem selectItem = playerObj.AddComponent<CharacterSelectItem>();
         selectItem.Init(SelectItemType.Player, 0, 0, string.Empty, false);
 
-        Character player = obj.GetComponent<Character>();
-        PlayerShootHelper playerShootHelper = obj.AddComponent<PlayerShootHelper>();
+        Character player = playerObj.GetComponent<Character>();
+        PlayerShootHelper playerShootHelper = playerObj.AddComponent<PlayerShootHelper>();
         playerShootHelper.Init(player, false);
     }
 }

@@ -166,14 +166,14 @@ public class PlayerScrollHelper : MonoBehaviour
         }
 
         // Items from the second half of the list are placed to the left of zero, giving a ring
-        // centred on item 0. With 5 items and a spacing of 3.5, index2 = 2, so indices 3 and 4 go
+        // centred on item 0. With 5 items and a spacing of 3.5, halfCount = 2, so indices 3 and 4 go
         // to -7 and -3.5, and 0, 1 and 2 go to 0, 3.5 and 7.
-        int index2 = itemList.Count / 2;
+        int halfCount = itemList.Count / 2;
         for (int i = 0; i < itemList.Count; i++)
         {
             itemList[i].ItemIndex = i;
             itemList[i].transform.Find("Canvas/Image").gameObject.SetActive(true);
-            if (i >= itemList.Count - index2)
+            if (i >= itemList.Count - halfCount)
             {
                 itemList[i].transform.localPosition = new Vector3(((i - itemList.Count) * itemHorizontalSpace), 0, 0);
             }
@@ -235,7 +235,6 @@ public class PlayerScrollHelper : MonoBehaviour
                 {
                     for (int i = 0; i < col.Length; i++)
                     {
-                        int layer = col[i].gameObject.layer;
                         CharacterSelectItem token = col[0].GetComponent<CharacterSelectItem>();
                         lastSelectItem = token;
                     }
@@ -254,11 +253,11 @@ public class PlayerScrollHelper : MonoBehaviour
                 int direction = (Input.mousePosition.x > lastPosition.x) ? 1 : -1;
                 // Each 200 pixels per second of drag speed adds one slot, clamped to 1 to 3. For
                 // example, 700 px/s gives 3 slots in the drag direction.
-                int lv = (int)slidingSpeed / 200;
-                int velocityRight = direction * Mathf.Clamp(lv, 1, 3);
-                BgModelMove.Instance.ModelMove(-velocityRight);
+                int slotCount = (int)slidingSpeed / 200;
+                int slotsRight = direction * Mathf.Clamp(slotCount, 1, 3);
+                BgModelMove.Instance.ModelMove(-slotsRight);
                 itemList[currentSelectIndex].HideOtherCharacterUi(lastSelectIndex);
-                transform.DOMoveX(transform.position.x + velocityRight * itemHorizontalSpace, moveDuration).OnComplete(() =>
+                transform.DOMoveX(transform.position.x + slotsRight * itemHorizontalSpace, moveDuration).OnComplete(() =>
                 {
 
                 moveComplete = true;
@@ -309,7 +308,6 @@ public class PlayerScrollHelper : MonoBehaviour
             {
                 for (int i = 0; i < col.Length; i++)
                 {
-                    int layer = col[i].gameObject.layer;
                     CharacterSelectItem token = col[i].GetComponent<CharacterSelectItem>();
                     lastSelectItem = token;
                     // Only the first collider under the pointer is handled, because the loop

@@ -27,13 +27,13 @@ namespace ZendaRa
         /// <summary>
         /// Runs Init on a successful load event; a timeout does nothing.
         /// </summary>
-        private void LoadEventSuccess(LoadEvenetType obj)
+        private void LoadEventSuccess(LoadEvenetType loadEventType)
         {
-            if (obj == LoadEvenetType.SUCCESS)
+            if (loadEventType == LoadEvenetType.SUCCESS)
             {
                 Init();
             }
-			else if (obj == LoadEvenetType.NETWORK_TIMEOUT)
+			else if (loadEventType == LoadEvenetType.NETWORK_TIMEOUT)
 			{
 				
 			}
@@ -76,23 +76,23 @@ namespace ZendaRa
         private void AddCharacterSelectObject()
         {
             string path = "Prefab/HomeScene/PlayerScroll";
-            GameObject iconPrefab = Resources.Load(path) as GameObject;
-            GameObject obj = (GameObject)Instantiate(iconPrefab);
-            obj.transform.localPosition = new Vector3(0f,-1f,0f);
-            obj.transform.localScale = Vector3.one;
+            GameObject prefab = Resources.Load(path) as GameObject;
+            GameObject playerScroll = (GameObject)Instantiate(prefab);
+            playerScroll.transform.localPosition = new Vector3(0f,-1f,0f);
+            playerScroll.transform.localScale = Vector3.one;
         }
 
         private void GenerateBackGround()
         {
             string path = "Prefab/HomeScene/bg";
-            GameObject iconPrefab = Resources.Load(path) as GameObject;
-            GameObject obj = (GameObject)Instantiate(iconPrefab);
-            obj.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj.transform.localScale = Vector3.one;
+            GameObject prefab = Resources.Load(path) as GameObject;
+            GameObject background = (GameObject)Instantiate(prefab);
+            background.transform.localPosition = new Vector3(0f, 0f, 0f);
+            background.transform.localScale = Vector3.one;
             // Renders the background canvas through the main camera so it sits behind world
             // objects.
-            obj.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
-            obj.GetComponent<Canvas>().worldCamera = Camera.main;
+            background.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
+            background.GetComponent<Canvas>().worldCamera = Camera.main;
         }
     }
 }
