@@ -3,7 +3,7 @@ using ZendaRa.StrategyGameKit;
 
 public class DeadLine : MonoBehaviour {
     Character character;
-    bool flag = false;
+    bool armed = false;
 
     [Header("死亡线位置")]
     public float X = 28f;
@@ -13,17 +13,17 @@ public class DeadLine : MonoBehaviour {
     int level;
 
     public void Clear() {
-        flag = false;
+        armed = false;
     }
 
     public void Init(Character character) {
         this.character = character;
-        flag = true;
+        armed = true;
     }
 
     void Update() {
-        // flag makes this fire once per Init. A just-born unit is ignored until JustBorn clears.
-        if (character.transform.position.x > X && flag&&!character.JustBorn) {
+        // armed makes this fire once per Init. A just-born unit is ignored until JustBorn clears.
+        if (character.transform.position.x > X && armed&&!character.JustBorn) {
             // The replacement spawns just past the line at the same height.
             bc = new BornConfig(new Vector3(X+0.5f, character.transform.position.y, 0));
             // Data and level are read before the death switch so the replacement enemy can copy
@@ -32,7 +32,7 @@ public class DeadLine : MonoBehaviour {
             level = character.CharacterData.Level;
             character.SwitchToDeathMovement(false, null, true);
             EnemyFactory.Instance.CreateEnemy(bc, characterData, level);
-            flag = false;
+            armed = false;
 
         }
     }

@@ -80,7 +80,7 @@ public class DeathRagdoll2D : MonoBehaviour
         return lowerBroCount;
     }
 
-    public void RagdollFly(string ID, Vector3 one)
+    public void RagdollFly(string ID, Vector3 hitDirection)
     {
         // Buildings keep their facing; any other unit facing left is flipped to the right before
         // the ragdoll is built.
@@ -94,9 +94,9 @@ public class DeathRagdoll2D : MonoBehaviour
         if (cd.deathType == DeathType.RagDoll)
             Destroy2D();
 
-        // Only the direction of one is used and force sets the strength; a zero vector normalizes
+        // Only the direction of hitDirection is used and force sets the strength; a zero vector normalizes
         // to zero, giving no push.
-        Vector3 nor = Vector3.Normalize(one);
+        Vector3 nor = Vector3.Normalize(hitDirection);
         this.rgdoll2D.colliderLayer = LayerMask.NameToLayer("Opponent");
         this.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = null;
         rgdoll2D.Apply();

@@ -31,7 +31,7 @@ public class DropPackManager : MonoBehaviour
     /// Roll in [0,1] that is walked down the drop list, see CreateDropPack.
     /// </summary>
     private float chanceRemain = 0.0f;
-    private float ran1 = 0.0f, ran2 = 0.0f;
+    private float randomAngle = 0.0f, randomRadius = 0.0f;
     /// <summary>
     /// Totals earned since the last Clear; they feed the run summary, not the profile.
     /// </summary>
@@ -111,10 +111,10 @@ public class DropPackManager : MonoBehaviour
                 listCount = Mathf.Clamp(listCount, 0, 7);
                 for (int j = 0; j < listCount; j++)
                 {
-                    ran1 = UnityEngine.Random.Range(0.0f, Mathf.PI * 2);
+                    randomAngle = UnityEngine.Random.Range(0.0f, Mathf.PI * 2);
                     // Random point inside a radius-0.6 ellipse around the body, squashed by half
                     // vertically.
-                    ran2 = UnityEngine.Random.Range(0.0f, radius);
+                    randomRadius = UnityEngine.Random.Range(0.0f, radius);
                     if ((int)dropPackData.dropItemList[i].cashType == (int)GameCashType.DIAMOND)
                     {
                         dropItemObject =
@@ -130,9 +130,9 @@ public class DropPackManager : MonoBehaviour
                         AudioManager.Instance.PlayTone(ToneType.diaojinbi);
                     }
                     goldItem = dropItemObject.GetComponent<GoldItem>();
-                    // ran2 - radius is never positive, so the wait runs from 1.0 (at the rim) down
+                    // randomRadius - radius is never positive, so the wait runs from 1.0 (at the rim) down
                     // to about 0.82 (at the centre).
-                    goldItem.Init(new Vector3(characterPosition.x, characterPosition.y + 1, -2f), characterPosition + new Vector3(ran2 * Mathf.Cos(ran1), ran2 * Mathf.Sin(ran1) / 2, -2f), 1.0f + (flyTime_max - flyTime_min) * (ran2 - radius), dropPackData.dropItemList[i].cashType, character.CharacterData.selfType);
+                    goldItem.Init(new Vector3(characterPosition.x, characterPosition.y + 1, -2f), characterPosition + new Vector3(randomRadius * Mathf.Cos(randomAngle), randomRadius * Mathf.Sin(randomAngle) / 2, -2f), 1.0f + (flyTime_max - flyTime_min) * (randomRadius - radius), dropPackData.dropItemList[i].cashType, character.CharacterData.selfType);
                 }
                 // Only one drop entry can win per death.
                 break;

@@ -16,7 +16,7 @@ public class GuideManager : MonoBehaviour
     private List<bool> sceneStepFlagList;
     private int stepCount=4;
 
-    Character enemy100;
+    Character guideEnemy;
     Character player;
     GameObject fingerGO;
     GameObject finger;
@@ -54,21 +54,21 @@ public class GuideManager : MonoBehaviour
             &&
             CharacterLoader.Instance.OpponentTeamList.Count>1)
         {
-            enemy100 = CharacterLoader.Instance.OpponentTeamList[1];
+            guideEnemy = CharacterLoader.Instance.OpponentTeamList[1];
             player = FightSceneManager.Instance.Player;
             // Pauses once the second opponent comes within 8 units of the player.
-            if ((enemy100.transform.position - player.transform.position).magnitude < 8)
+            if ((guideEnemy.transform.position - player.transform.position).magnitude < 8)
             {
                 // ignoreCountDown keeps the stage timer out of the pause and unpause.
                 TimeManager.Instance.Pause(ignoreCountDown: true);
                 //起好奇心作用的手指由来
                 fingerGO = Resources.Load("Prefab/Gizmo/Finger") as GameObject;
-                finger = Instantiate(fingerGO, new Vector3(enemy100.transform.position.x-1.1f, enemy100.transform.position.y + 1.8f, 0), Quaternion.Euler(new Vector3(0, 0, -30)));
-                finger.transform.SetParent(enemy100.transform);
+                finger = Instantiate(fingerGO, new Vector3(guideEnemy.transform.position.x-1.1f, guideEnemy.transform.position.y + 1.8f, 0), Quaternion.Euler(new Vector3(0, 0, -30)));
+                finger.transform.SetParent(guideEnemy.transform);
                 //引导提示板
                 GameObject guideTip_Prefab= Resources.Load("View/Common/GuideTip") as GameObject;
                 guideTip = Instantiate(guideTip_Prefab, GameObject.FindWithTag("UIRoot").transform.Find("FightView"));
-                guideTip.transform.position = new Vector3(enemy100.transform.position.x, enemy100.transform.position.y + 3, 0);
+                guideTip.transform.position = new Vector3(guideEnemy.transform.position.x, guideEnemy.transform.position.y + 3, 0);
                 guideTip.GetComponent<DOTweenAnimation>().DORestart();
                 sceneStepFlagList[0] = true;
             }
@@ -82,8 +82,8 @@ public class GuideManager : MonoBehaviour
             TimeManager.Instance.UnPause(ignoreCountDown: true);
             // isGuiding stays on until the guided arrow lands: CharacterHurtBox.Damage clears it on
             // that hit, and CharacterHurtBox.Init when the unit is reused.
-            enemy100.transform.Find("Skeleton").GetComponent<CharacterHurtBox>().isGuiding = true;
-            player.GetComponent<ArmController>().GuideShoot(enemy100);
+            guideEnemy.transform.Find("Skeleton").GetComponent<CharacterHurtBox>().isGuiding = true;
+            player.GetComponent<ArmController>().GuideShoot(guideEnemy);
             Destroy(guideTip);
             StartCoroutine(Scene2_WaitForNext());
             //手指消失
@@ -111,9 +111,9 @@ public class GuideManager : MonoBehaviour
 
     private void Scene3()
     {
-        Transform UIRootTf = GameObject.FindWithTag("UIRoot").transform.Find("FightView");
-        Transform box_combat = UIRootTf.Find("box_combat");
-        Transform GuideMask_tf = UIRootTf.Find("GuideMask");
+        Transform fightViewTf = GameObject.FindWithTag("UIRoot").transform.Find("FightView");
+        Transform box_combat = fightViewTf.Find("box_combat");
+        Transform GuideMask_tf = fightViewTf.Find("GuideMask");
         GuideMask_tf.gameObject.SetActive(true);
         GuideMask_tf.GetChild(0).GetComponent<DOTweenAnimation>().DOPlayAllById("0");
         //提升层级显示
@@ -143,9 +143,9 @@ public class GuideManager : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Transform UIRootTf = GameObject.FindWithTag("UIRoot").transform.Find("FightView");
-                Transform box_combat = UIRootTf.Find("box_combat");
-                Transform GuideMask_tf = UIRootTf.Find("GuideMask");
+                Transform fightViewTf = GameObject.FindWithTag("UIRoot").transform.Find("FightView");
+                Transform box_combat = fightViewTf.Find("box_combat");
+                Transform GuideMask_tf = fightViewTf.Find("GuideMask");
                 Destroy(finger);
                 Destroy(boxCollider2D);
                 Destroy(rigidBody2D);

@@ -294,7 +294,7 @@ namespace ZendaRa.StrategyGameKit
         /// Convenience function to get the relative position of the
         /// character's side raycast collider.
         /// </summary>
-        public virtual Vector3 RightSidesPosition
+        public virtual Vector3 FacingSidePosition
         {
             get
             {

@@ -36,7 +36,7 @@ namespace ZendaRa.StrategyGameKit
 			DamageBoxData damageBoxData = info.DamageBox.DamageBoxData;
 
 
-			Vector3 localPosition1 = info.DamageBox.transform.position;
+			Vector3 damageBoxPosition = info.DamageBox.transform.position;
 			Vector3 localPosition2 = character.transform.position;
 
 			hurtPosition = info.HurtPosition;
@@ -59,7 +59,7 @@ namespace ZendaRa.StrategyGameKit
 					}
 				}
 
-				ParticleManager.Instance.PlayEffect(damageBoxData.targetEffectId, localPosition1, character.transform, character.CurrentHorizontalDirection);
+				ParticleManager.Instance.PlayEffect(damageBoxData.targetEffectId, damageBoxPosition, character.transform, character.CurrentHorizontalDirection);
 			}
 
 			/* Calculate the final damage value: 

@@ -190,7 +190,7 @@ namespace ZendaRa.StrategyGameKit
 
         }
 
-        void ChangeSkin(GameObject prefab, NPCData npcData)
+        void ChangeSkin(GameObject obj, NPCData npcData)
         {
             
             if (npcData == null)
@@ -200,15 +200,15 @@ namespace ZendaRa.StrategyGameKit
             }
             if (npcData.id.Substring(0,3).Equals("999"))
             {
-                prefab.GetComponentInChildren<SkeletonAnimation>().initialSkinName = "default";
+                obj.GetComponentInChildren<SkeletonAnimation>().initialSkinName = "default";
                 // A pooled object's skeleton is already built, so it takes the skin now too.
-                SkeletonAnimation defaultRenderer = prefab.GetComponentInChildren<SkeletonAnimation>();
+                SkeletonAnimation defaultRenderer = obj.GetComponentInChildren<SkeletonAnimation>();
                 defaultRenderer.Skeleton.SetSkin("default");
                 defaultRenderer.Skeleton.SetSlotsToSetupPose();
                 defaultRenderer.AnimationState.Apply(defaultRenderer.Skeleton);
                 return;
             }
-            SkeletonAnimation bodyRenderer = prefab.GetComponentInChildren<SkeletonAnimation>();
+            SkeletonAnimation bodyRenderer = obj.GetComponentInChildren<SkeletonAnimation>();
             bodyRenderer.Skeleton.SetSkin(npcData.skeletonName);
             bodyRenderer.Skeleton.SetSlotsToSetupPose();
             bodyRenderer.AnimationState.Apply(bodyRenderer.Skeleton);
@@ -295,7 +295,7 @@ namespace ZendaRa.StrategyGameKit
                     SkeletonAnimation legRenderer = generateObj.transform.FindDeepChild("Leg").GetComponent<SkeletonAnimation>();
                     SkeletonAnimation bodyRenderer = generateObj.transform.FindDeepChild("Body").GetComponent<SkeletonAnimation>();
                     SkeletonAnimation bowRenderer = generateObj.transform.FindDeepChild("Bow").GetComponent<SkeletonAnimation>();
-                    SkeletonAnimation clockRenderer = generateObj.transform.FindDeepChild("Cloak").GetComponent<SkeletonAnimation>();
+                    SkeletonAnimation cloakRenderer = generateObj.transform.FindDeepChild("Cloak").GetComponent<SkeletonAnimation>();
 
                     legRenderer.Skeleton.SetSkin(equipDataDictionary[currentEquip].equipSpriteName);
                     legRenderer.Skeleton.SetSlotsToSetupPose();
@@ -309,9 +309,9 @@ namespace ZendaRa.StrategyGameKit
                     bowRenderer.Skeleton.SetSlotsToSetupPose();
                     bowRenderer.AnimationState.Apply(bowRenderer.Skeleton);
 
-                    clockRenderer.Skeleton.SetSkin(equipDataDictionary[currentEquip].equipSpriteName);
-                    clockRenderer.Skeleton.SetSlotsToSetupPose();
-                    clockRenderer.AnimationState.Apply(clockRenderer.Skeleton);
+                    cloakRenderer.Skeleton.SetSkin(equipDataDictionary[currentEquip].equipSpriteName);
+                    cloakRenderer.Skeleton.SetSlotsToSetupPose();
+                    cloakRenderer.AnimationState.Apply(cloakRenderer.Skeleton);
                 }
 
             }
@@ -572,7 +572,7 @@ namespace ZendaRa.StrategyGameKit
         private float minDistanceCache;
         private Character minDistanceCharacter;
         //type 指定目标类型
-        public Character GetNesrestCharacter(Character me, bool includeTeammates, AttackTargetType myType, out float distance, out Direction targetDirection)
+        public Character GetNesrestCharacter(Character me, bool includeTeammates, AttackTargetType targetType, out float distance, out Direction targetDirection)
         {
 
             if (includeTeammates)
@@ -581,7 +581,7 @@ namespace ZendaRa.StrategyGameKit
                 minDistanceCharacter = OpponentTeamList[0];
                 for (int i = 0; i < OpponentTeamList.Count; i++)
                 {
-                    if ((myType & AttackTargetType.ToGround) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Ground)
+                    if ((targetType & AttackTargetType.ToGround) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Ground)
                     {
                         minDistanceCache = Mathf.Abs(OpponentTeamList[i].transform.position.x - me.transform.position.x);
                         if (minDistanceCache < minDistance)
@@ -590,7 +590,7 @@ namespace ZendaRa.StrategyGameKit
                             minDistanceCharacter = OpponentTeamList[i];
                         }
                     }
-                    if ((myType & AttackTargetType.ToSky) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Sky)
+                    if ((targetType & AttackTargetType.ToSky) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Sky)
                     {
                         minDistanceCache = Mathf.Abs(OpponentTeamList[i].transform.position.x - me.transform.position.x);
                         if (minDistanceCache < minDistance)
@@ -599,7 +599,7 @@ namespace ZendaRa.StrategyGameKit
                             minDistanceCharacter = OpponentTeamList[i];
                         }
                     }
-                    if ((myType & AttackTargetType.ToBuilding) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Building)
+                    if ((targetType & AttackTargetType.ToBuilding) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Building)
                     {
                         minDistanceCache = Mathf.Abs(OpponentTeamList[i].transform.position.x - me.transform.position.x);
                         if (minDistanceCache < minDistance)
@@ -612,7 +612,7 @@ namespace ZendaRa.StrategyGameKit
 
                 for (int i = 0; i < PlayerTeamList.Count; i++)
                 {
-                    if ((myType & AttackTargetType.ToGround) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Ground)
+                    if ((targetType & AttackTargetType.ToGround) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Ground)
                     {
                         minDistanceCache = Mathf.Abs(PlayerTeamList[i].transform.position.x - me.transform.position.x);
                         if (minDistanceCache < minDistance)
@@ -621,7 +621,7 @@ namespace ZendaRa.StrategyGameKit
                             minDistanceCharacter = PlayerTeamList[i];
                         }
                     }
-                    if ((myType & AttackTargetType.ToSky) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Sky)
+                    if ((targetType & AttackTargetType.ToSky) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Sky)
                     {
                         minDistanceCache = Mathf.Abs(PlayerTeamList[i].transform.position.x - me.transform.position.x);
                         if (minDistanceCache < minDistance)
@@ -630,7 +630,7 @@ namespace ZendaRa.StrategyGameKit
                             minDistanceCharacter = PlayerTeamList[i];
                         }
                     }
-                    if ((myType & AttackTargetType.ToBuilding) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Building)
+                    if ((targetType & AttackTargetType.ToBuilding) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Building)
                     {
                         minDistanceCache = Mathf.Abs(PlayerTeamList[i].transform.position.x - me.transform.position.x);
                         if (minDistanceCache < minDistance)
@@ -655,7 +655,7 @@ namespace ZendaRa.StrategyGameKit
                     minDistanceCharacter = OpponentTeamList[0];
                     for (int i = 0; i < OpponentTeamList.Count; i++)
                     {
-                        if ((myType & AttackTargetType.ToGround) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Ground)
+                        if ((targetType & AttackTargetType.ToGround) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Ground)
                         {
                             minDistanceCache = (OpponentTeamList[i].transform.position - me.transform.position).magnitude;
                             if (minDistanceCache < minDistance)
@@ -664,7 +664,7 @@ namespace ZendaRa.StrategyGameKit
                                 minDistanceCharacter = OpponentTeamList[i];
                             }
                         }
-                        if ((myType & AttackTargetType.ToSky) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Sky)
+                        if ((targetType & AttackTargetType.ToSky) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Sky)
                         {
                             minDistanceCache = (OpponentTeamList[i].transform.position - me.transform.position).magnitude;
                             if (minDistanceCache < minDistance)
@@ -673,7 +673,7 @@ namespace ZendaRa.StrategyGameKit
                                 minDistanceCharacter = OpponentTeamList[i];
                             }
                         }
-                        if ((myType & AttackTargetType.ToBuilding) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Building)
+                        if ((targetType & AttackTargetType.ToBuilding) != 0 && OpponentTeamList[i].CharacterData.selfType == CharacterType.Building)
                         {
                             minDistanceCache = (OpponentTeamList[i].transform.position - me.transform.position).magnitude;
                             if (minDistanceCache < minDistance)
@@ -695,7 +695,7 @@ namespace ZendaRa.StrategyGameKit
                 minDistanceCharacter = PlayerTeamList[0];
                 for (int i = 0; i < PlayerTeamList.Count; i++)
                 {
-                    if ((myType & AttackTargetType.ToGround) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Ground)
+                    if ((targetType & AttackTargetType.ToGround) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Ground)
                     {
                         minDistanceCache = (PlayerTeamList[i].transform.position - me.transform.position).magnitude;
                         if (minDistanceCache < minDistance)
@@ -704,7 +704,7 @@ namespace ZendaRa.StrategyGameKit
                             minDistanceCharacter = PlayerTeamList[i];
                         }
                     }
-                    if ((myType & AttackTargetType.ToSky) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Sky)
+                    if ((targetType & AttackTargetType.ToSky) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Sky)
                     {
                         minDistanceCache = (PlayerTeamList[i].transform.position - me.transform.position).magnitude;
                         if (minDistanceCache < minDistance)
@@ -713,7 +713,7 @@ namespace ZendaRa.StrategyGameKit
                             minDistanceCharacter = PlayerTeamList[i];
                         }
                     }
-                    if ((myType & AttackTargetType.ToBuilding) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Building)
+                    if ((targetType & AttackTargetType.ToBuilding) != 0 && PlayerTeamList[i].CharacterData.selfType == CharacterType.Building)
                     {
                         minDistanceCache = (PlayerTeamList[i].transform.position - me.transform.position).magnitude;
                         if (minDistanceCache < minDistance)

@@ -34,7 +34,7 @@ namespace ZendaRa.StrategyGameKit
 
 		protected int layerMask;
 
-		private string[] hurtPosition;
+		private string[] hurtTags;
 
 		public DamageBoxData DamageBoxData
 		{
@@ -56,7 +56,7 @@ namespace ZendaRa.StrategyGameKit
 		{
 			raycastHit2DArray = new RaycastHit2D[MAX_HIT];
 			targetCharacterHurBoxArray = new CharacterHurtBox[MAX_HIT];
-			hurtPosition = new string[MAX_HIT];
+			hurtTags = new string[MAX_HIT];
 
 			character = parent;
 			this.damageBoxData = damageBoxData;
@@ -192,7 +192,7 @@ namespace ZendaRa.StrategyGameKit
 					targetCharacterHurBoxArray[targetCharacterHurBoxNumber] = characterHurtBox;
 					// The collider tag ("Head" or "Body") is kept so the hit can be scored by
 					// position.
-					hurtPosition[targetCharacterHurBoxNumber] = raycastHit2DArray[i].collider.gameObject.tag;
+					hurtTags[targetCharacterHurBoxNumber] = raycastHit2DArray[i].collider.gameObject.tag;
 					targetCharacterHurBoxNumber++;
 				}
 				else
@@ -202,7 +202,7 @@ namespace ZendaRa.StrategyGameKit
 					if ((damageBoxData.attackTeamType & AttackTeamType.ToSelf) != 0 && characterHurtBox.Character == this.character)
 					{
 						targetCharacterHurBoxArray[targetCharacterHurBoxNumber] = characterHurtBox;
-						hurtPosition[targetCharacterHurBoxNumber] = raycastHit2DArray[i].collider.gameObject.tag;
+						hurtTags[targetCharacterHurBoxNumber] = raycastHit2DArray[i].collider.gameObject.tag;
 						targetCharacterHurBoxNumber++;
 					}
 					else
@@ -233,7 +233,7 @@ namespace ZendaRa.StrategyGameKit
 						}
 
 						targetCharacterHurBoxArray[targetCharacterHurBoxNumber] = characterHurtBox;
-						hurtPosition[targetCharacterHurBoxNumber] = raycastHit2DArray[i].collider.gameObject.tag;
+						hurtTags[targetCharacterHurBoxNumber] = raycastHit2DArray[i].collider.gameObject.tag;
 						targetCharacterHurBoxNumber++;
 					}
 
@@ -280,7 +280,7 @@ namespace ZendaRa.StrategyGameKit
 					{
 						// Compacting in place is valid because filterNumber never passes i. Each
 						// target keeps its own collider tag.
-						hurtPosition[filterNumber] = hurtPosition[i];
+						hurtTags[filterNumber] = hurtTags[i];
 						targetCharacterHurBoxArray[filterNumber++] = targetCharacterHurBoxArray[i];
 					}
 				}
@@ -302,7 +302,7 @@ namespace ZendaRa.StrategyGameKit
 				//deal damage
 				if (targetIndex != -1)
 				{
-					switch (hurtPosition[targetIndex])
+					switch (hurtTags[targetIndex])
 					{
 						case "Head":
 							targetCharacterHurBoxArray[targetIndex].hurtPosition = HurtPosition.Head;
@@ -339,7 +339,7 @@ namespace ZendaRa.StrategyGameKit
 				// later frames.
 				for (int i = 0; i < targetCharacterHurBoxNumber; i++)
 				{
-					switch (hurtPosition[i])
+					switch (hurtTags[i])
 					{
 						case "Head":
 							targetCharacterHurBoxArray[i].hurtPosition = HurtPosition.Head;
@@ -444,20 +444,20 @@ namespace ZendaRa.StrategyGameKit
 			}
 		}
 
-		private void InitBuff(Buff buff, BuffData buffData, Character character, Character suffer)
+		private void InitBuff(Buff buff, BuffData buffData, Character causer, Character sufferer)
 		{
-			buff.Init(buffData, character, suffer);
+			buff.Init(buffData, causer, sufferer);
 			// The effect faces right when the box is right of the causer, and left otherwise,
 			// including when both are at the same x.
-			int zChange = transform.position.x > character.transform.position.x ? 1 : -1;
+			int facing = transform.position.x > causer.transform.position.x ? 1 : -1;
 
-			if (zChange == 1)
+			if (facing == 1)
 			{
-				ParticleManager.Instance.PlayEffect(buffData.effectId, suffer.transform.position, suffer.transform, Direction.Right);
+				ParticleManager.Instance.PlayEffect(buffData.effectId, sufferer.transform.position, sufferer.transform, Direction.Right);
 			}
-			if (zChange == -1)
+			if (facing == -1)
 			{
-				ParticleManager.Instance.PlayEffect(buffData.effectId, suffer.transform.position, suffer.transform, Direction.Left);
+				ParticleManager.Instance.PlayEffect(buffData.effectId, sufferer.transform.position, sufferer.transform, Direction.Left);
 			}
 		}
 

@@ -13,11 +13,11 @@ namespace ZendaRa.StrategyGameKit
 
             Vector3 start = this.WorldPosition;
             // Rotating by the transform makes the ray follow the unit's rotation.
-            Vector3 end = Transform.rotation * (Vector3)this.GetDirection();
+            Vector3 direction = Transform.rotation * (Vector3)this.GetDirection();
             // LookAhead extends the ray past the feet length.
             float dist = Length + LookAhead;
 
-            return Physics2D.Raycast(start, end, dist, LayerMask);
+            return Physics2D.Raycast(start, direction, dist, LayerMask);
         }
 
         protected const float minFeetLength = 0.33f;

@@ -679,8 +679,8 @@ projectileData.speed * Mathf.Sin(projectileData.degree * Mathf.PI / 180));
             for (int i = 0; i < damageBoxArray.Length; i++)
             {
                 string damageBoxId = damageBoxArray[i];
-                Dictionary<string, DamageBoxData> damageBoxDataArray = StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary;
-                DamageBoxData damageBoxData = damageBoxDataArray[damageBoxId];
+                Dictionary<string, DamageBoxData> damageBoxDataDictionary = StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary;
+                DamageBoxData damageBoxData = damageBoxDataDictionary[damageBoxId];
                 if(damageBoxData.delayTime > 0)
                 {
                     yield return new WaitForSeconds(damageBoxData.delayTime);

@@ -115,7 +115,7 @@ namespace ZendaRa.StrategyGameKit  {
         private float angle;
         private float deltaTheta;
         private float theta;
-        private float yy;
+        private float criticalSlope;
         private float criticalTheta;
         private float g;
         private float w;
@@ -143,10 +143,10 @@ namespace ZendaRa.StrategyGameKit  {
             theta = angle + deltaTheta;
             // Divides by the squared x difference, so equal x on both points gives infinity or NaN
             // here.
-            yy = ((2 * startPoint.y - 2 * endPoint.y) * startPoint.x + (2 * endPoint.y * endPoint.x - 2 * startPoint.y * endPoint.x)) / ((startPoint.x - endPoint.x) * (startPoint.x - endPoint.x));
-            yy = Mathf.Abs(yy);
+            criticalSlope = ((2 * startPoint.y - 2 * endPoint.y) * startPoint.x + (2 * endPoint.y * endPoint.x - 2 * startPoint.y * endPoint.x)) / ((startPoint.x - endPoint.x) * (startPoint.x - endPoint.x));
+            criticalSlope = Mathf.Abs(criticalSlope);
             // criticalTheta is computed but not read anywhere in this method.
-            criticalTheta = Mathf.Atan(yy) * 180.0f / 3.1415927f;
+            criticalTheta = Mathf.Atan(criticalSlope) * 180.0f / 3.1415927f;
             // Uses the 2D physics gravity, taken as positive for the arc formula.
             g = -Physics2D.gravity.y;
             w = endPoint.x - startPoint.x;
