@@ -76,8 +76,7 @@ public class DeathRagdoll2D : MonoBehaviour
             }
         }
 
-        int lowerBroCount = parent.childCount - 1 - myIndex;
-        return lowerBroCount;
+        return parent.childCount - 1 - myIndex;
     }
 
     public void RagdollFly(string ID, Vector3 hitDirection)

@@ -115,7 +115,7 @@ public class DropPackManager : MonoBehaviour
                     // Random point inside a radius-0.6 ellipse around the body, squashed by half
                     // vertically.
                     randomRadius = UnityEngine.Random.Range(0.0f, radius);
-                    if ((int)dropPackData.dropItemList[i].cashType == (int)GameCashType.DIAMOND)
+                    if (dropPackData.dropItemList[i].cashType == GameCashType.DIAMOND)
                     {
                         dropItemObject =
                             ResourceManager.Instance.GetObjectFromPool(
@@ -148,7 +148,7 @@ public class DropPackManager : MonoBehaviour
     {
         // Waits 1.5 s so the totals rise roughly as the items arrive at the counters.
         yield return new WaitForSeconds(1.5f);
-        if ((int)dropItem.cashType == (int)GameCashType.DIAMOND)
+        if (dropItem.cashType == GameCashType.DIAMOND)
         {
             StrategyGameData.Instance.profile.Diamond += dropItem.currency;
             totalDiamond += dropItem.currency;

@@ -42,7 +42,7 @@ public class GoldItem : PoolObject
     private IEnumerator Fly_Sky()
     {
         yield return new WaitForSeconds(0.05f);
-        if ((int)cashType == (int)GameCashType.DIAMOND)
+        if (cashType == GameCashType.DIAMOND)
         {
             // z is set again after ScreenToWorldPoint so the item stays on the -2 drawing plane.
             transform.DOMove(Camera.main.ScreenToWorldPoint(DropPackManager.Instance.UI_diamond_position).ModifyAxis(Axis.Z, -2f), 0.7f);
@@ -57,7 +57,7 @@ public class GoldItem : PoolObject
     private IEnumerator Fly_Ground()
     {
         yield return new WaitForSeconds(flyWaitTime);
-        if ((int)cashType == (int)GameCashType.DIAMOND)
+        if (cashType == GameCashType.DIAMOND)
         {
             transform.DOMove(Camera.main.ScreenToWorldPoint(DropPackManager.Instance.UI_diamond_position).ModifyAxis(Axis.Z, -2f), 0.7f);
         }

@@ -151,8 +151,7 @@ public class GuideManager : MonoBehaviour
                 Destroy(rigidBody2D);
                 TimeManager.Instance.UnPause(ignoreCountDown: true);
                 GuideMask_tf.gameObject.SetActive(false);
-                Canvas canvas = box_combat.GetChild(0).gameObject.GetComponent<Canvas>();
-                Destroy(canvas);
+                Destroy(box_combat.GetChild(0).gameObject.GetComponent<Canvas>());
                 sceneStepFlagList[3] = true;
             }
         }

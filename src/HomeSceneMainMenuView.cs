@@ -290,7 +290,7 @@ public class HomeSceneMainMenuView : ZendaRa.BaseView {
         playerPrefab.transform.Find("Leg").GetComponent<SkeletonAnimation>().initialSkinName = equipSkinName;
         playerPrefab.transform.Find("Leg/Body").GetComponent<SkeletonAnimation>().initialSkinName = equipSkinName;
         playerPrefab.transform.Find("Leg/Body/Cloak").GetComponent<SkeletonAnimation>().initialSkinName = equipSkinName;
-        playerObj = (GameObject)Instantiate(playerPrefab);
+        playerObj = Instantiate(playerPrefab);
         playerObj.transform.position = new Vector3(-4.2f, 1.5f, 0);
         playerObj.transform.localScale = Vector3.one * 1.2f;
         playerObj.transform.Find("Leg").GetComponent<SkeletonAnimation>().AnimationName = "IDLE";

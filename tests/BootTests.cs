@@ -81,9 +81,7 @@ public class BootTests
         heroes["102"].SetUnlock(false);
         StrategyGameData.Instance.profile.Gold = 1234;
         StrategyGameData.Instance.profile.WeaponId = "3002";
-        string saves = Game.Saves;
-
-        Game.Boot(saves: saves);
+        Game.Boot(saves: Game.Saves);
         heroes = StrategyGameData.Instance.characterDataConfig.characterDataDictionary;
         Assert.True(heroes["104"].Unlock);
         Assert.Equal(2, heroes["101"].Level);

@@ -77,7 +77,7 @@ namespace ZendaRa
         {
             string path = "Prefab/HomeScene/PlayerScroll";
             GameObject prefab = Resources.Load(path) as GameObject;
-            GameObject playerScroll = (GameObject)Instantiate(prefab);
+            GameObject playerScroll = Instantiate(prefab);
             playerScroll.transform.localPosition = new Vector3(0f,-1f,0f);
             playerScroll.transform.localScale = Vector3.one;
         }
@@ -86,7 +86,7 @@ namespace ZendaRa
         {
             string path = "Prefab/HomeScene/bg";
             GameObject prefab = Resources.Load(path) as GameObject;
-            GameObject background = (GameObject)Instantiate(prefab);
+            GameObject background = Instantiate(prefab);
             background.transform.localPosition = new Vector3(0f, 0f, 0f);
             background.transform.localScale = Vector3.one;
             // Renders the background canvas through the main camera so it sits behind world

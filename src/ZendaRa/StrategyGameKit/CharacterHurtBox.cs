@@ -37,7 +37,6 @@ namespace ZendaRa.StrategyGameKit
 
 
 			Vector3 damageBoxPosition = info.DamageBox.transform.position;
-			Vector3 localPosition2 = character.transform.position;
 
 			hurtPosition = info.HurtPosition;
 

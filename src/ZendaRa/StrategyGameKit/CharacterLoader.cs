@@ -143,7 +143,6 @@ namespace ZendaRa.StrategyGameKit
             characterData_player.hp = equip_dictionary[StrategyGameData.Instance.profile.HatId].hp +
                                       equip_dictionary[StrategyGameData.Instance.profile.EquipId].hp;
 
-            string weaponid = StrategyGameData.Instance.profile.WeaponId;
             characterData_player.attackId_1 =
                 weapon_dictionary[StrategyGameData.Instance.profile.WeaponId].attackId;
             characterData_player.attackAnim_1 = "ATTACK0";
@@ -274,7 +273,6 @@ namespace ZendaRa.StrategyGameKit
                 generateObj = ResourceManager.Instance.GetObjectFromPool( "Prefab/Character/" + characterData.resourceFileName,true,3,typeof(Character),false);
             }
 
-            Character character = generateObj.GetComponent<Character>();
             generateObj.SetActive(true);
 
             //换装

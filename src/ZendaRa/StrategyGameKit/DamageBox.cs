@@ -185,7 +185,6 @@ namespace ZendaRa.StrategyGameKit
 				// The ID is recorded before the team and type filters, so a character rejected
 				// once is not checked again by this box.
 				targetHashSet.Add(gameObjectInstanceID);
-				Character character = characterHurtBox.GetComponentInParent<Character>();
 				//if 血是生命体的基地，而且是敌对阵营，那就可以伤害
 				if (characterHurtBox.GetComponentInParent<Character>().CharacterData.selfType == CharacterType.Base && characterHurtBox.GetComponentInParent<Character>().TeamType != this.character.TeamType)
 				{
