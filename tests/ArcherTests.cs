@@ -48,7 +48,7 @@ public class ArcherTests
         Vector3 start = arrow.transform.position;
         Game.Wait(0.3f);
         Assert.True(arrow.transform.position.x > start.x + 3f);
-        for (int i = 0; i < 120 && !arm.AllowShoot; i++) Game.Wait(1f / 60f);
+        for (int i = 0; i < 120 && !arm.AllowShoot; i++) Game.Wait(Program.FrameTime);
         Assert.True(arm.AllowShoot);
         Game.Run("tap 1500 100");
         Assert.True(arm.AllowShoot);

@@ -55,7 +55,7 @@ public class CameraTests
         Assert.Equal(size, camera.orthographicSize, 1);
         Assert.Equal(from.x + 4f, camera.transform.position.x, 1);
         Assert.Equal(zoom.timeScale, Time.timeScale, 1);
-        for (int i = 0; i < 600 && move.CameraMode == CameraMode.Zoom; i++) Game.Wait(1f / 60f);
+        for (int i = 0; i < 600 && move.CameraMode == CameraMode.Zoom; i++) Game.Wait(Program.FrameTime);
         Assert.Equal(CameraMode.FollowTarget_Point, move.CameraMode);
         Assert.Equal(1f, Time.timeScale);
         Game.Run("hold C 1");
@@ -73,7 +73,7 @@ public class CameraTests
         Vector3 last = Camera.main.transform.position;
         for (int i = 0; i < (int)(time * 60f) - 1; i++)
         {
-            Game.Wait(1f / 60f);
+            Game.Wait(Program.FrameTime);
             Assert.Equal(CameraMode.Shake, move.CameraMode);
             path += (Camera.main.transform.position - last).magnitude;
             last = Camera.main.transform.position;

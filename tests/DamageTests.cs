@@ -76,7 +76,7 @@ public class DamageTests
         Game.Wait(0.15f);
         StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary["300111"].boxSize = new Vector2(1.3f, 0.2f);
         Box("300111", player).transform.position = new Vector3(2.55f, 0.2f, 0f);
-        Game.Wait(1f / 60f);
+        Game.Wait(Program.FrameTime);
         Assert.Equal(120f, far.Blood);
         Assert.Equal(120f - 28f, near.Blood);
     }
@@ -95,7 +95,7 @@ public class DamageTests
         // The shieldman's box (ground, sky and buildings of the other team) slows with buff 116111.
         DamageBoxData data = StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary["10311"];
         DamageBox.CreateDamageBox(null, data, shield);
-        Game.Wait(1f / 60f);
+        Game.Wait(Program.FrameTime);
         Assert.Equal(friend.MaxBlood, friend.Blood);
         Assert.True(enemy.Blood < enemy.MaxBlood);
         Assert.True(enemy.ContainsBuff(BuffType.SlowDown));
@@ -111,11 +111,11 @@ public class DamageTests
         Game.Wait(0.15f);
         float dragonBlood = dragon.Blood;
         DamageBox.CreateDamageBox(null, data, shield);
-        Game.Wait(1f / 60f);
+        Game.Wait(Program.FrameTime);
         Assert.Equal(dragonBlood, dragon.Blood);
         data.attackTargetType = AttackTargetType.ToGround | AttackTargetType.ToSky | AttackTargetType.ToBuilding;
         DamageBox.CreateDamageBox(null, data, shield);
-        Game.Wait(1f / 60f);
+        Game.Wait(Program.FrameTime);
         Assert.True(dragon.Blood < dragonBlood);
         data.attackCountType = AttackCountType.Normal;
 
@@ -193,11 +193,11 @@ public class DamageTests
         Game.Wait(0.15f);
         RuntimeAttackData attack = archer.Attacks.attacksDataList[0];
         attack.currentCD = 1f;
-        Game.Wait(1f / 60f);
+        Game.Wait(Program.FrameTime);
         archer.RunCD(attack.attackData);
         Assert.Equal(1f, attack.currentCD);
         archer.RunCD();
-        Assert.Equal(1f - 1f / 60f, attack.currentCD, 4);
+        Assert.Equal(1f - Program.FrameTime, attack.currentCD, 4);
         attack.currentCD = -0.5f;
         archer.RunCD();
         Assert.Equal(-0.5f, attack.currentCD);

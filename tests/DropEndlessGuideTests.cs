@@ -110,7 +110,7 @@ public class DropEndlessGuideTests
         // The lowest lane, where the guided arc passes highest above the opponent's feet.
         Transform first = loader.OpponentTeamList[1].transform;
         first.position = new Vector3(first.position.x, loader.GROUND_Y_MIN, 0f);
-        for (int i = 0; i < 1800 && Time.timeScale > 0; i++) Game.Wait(1f / 60f);
+        for (int i = 0; i < 1800 && Time.timeScale > 0; i++) Game.Wait(Program.FrameTime);
         Assert.Equal(0f, Time.timeScale);
         Character second = loader.OpponentTeamList[1];
         Assert.InRange((second.transform.position - player.transform.position).magnitude, 7.9f, 8f);

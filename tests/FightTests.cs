@@ -96,7 +96,7 @@ public class FightTests
         enemy.Blood = 5;
         Transform bloodUp = enemy.transform.Find("Canvas/blooddown/bloodup");
         Assert.Equal(5f / 120f, bloodUp.localScale.x, 4);
-        for (int i = 0; i < 300 && !enemy.IsDead; i++) Game.Wait(1f / 60f);
+        for (int i = 0; i < 300 && !enemy.IsDead; i++) Game.Wait(Program.FrameTime);
         Assert.True(enemy.IsDead);
         // Shot down by the allied archer: CHARACTER_DEAD, off its team list, its bar empty.
         Assert.Equal(new[] { XJEventType.CHARACTER_DEAD }, heard);

@@ -146,7 +146,7 @@ namespace ZendaRa.StrategyGameKit  {
             criticalSlope = ((2 * startPoint.y - 2 * endPoint.y) * startPoint.x + (2 * endPoint.y * endPoint.x - 2 * startPoint.y * endPoint.x)) / ((startPoint.x - endPoint.x) * (startPoint.x - endPoint.x));
             criticalSlope = Mathf.Abs(criticalSlope);
             // criticalTheta is computed but not read anywhere in this method.
-            criticalTheta = Mathf.Atan(criticalSlope) * 180.0f / 3.1415927f;
+            criticalTheta = Mathf.Atan(criticalSlope) * 180.0f / Mathf.PI;
             // Uses the 2D physics gravity, taken as positive for the arc formula.
             g = -Physics2D.gravity.y;
             w = endPoint.x - startPoint.x;
@@ -154,17 +154,17 @@ namespace ZendaRa.StrategyGameKit  {
             if (w > 0) {
                 // Horizontal speed for a parabola through both points at angle theta; if the
                 // denominator is zero or negative the square root yields NaN.
-                velocityX = Mathf.Sqrt(g * w * w / (2 * w * Mathf.Tan(theta * 3.1415927f / 180.0f) - 2 * h));
+                velocityX = Mathf.Sqrt(g * w * w / (2 * w * Mathf.Tan(theta * Mathf.PI / 180.0f) - 2 * h));
                 degree = theta;
             } else {
                 // Leftward shot mirrors the rightward formula, so velocityX comes out negative and
                 // the stored degree is negated.
-                velocityX = -Mathf.Sqrt(-g * w * w / (2 * w * Mathf.Tan(theta * 3.1415927f / 180.0f) + 2 * h));
+                velocityX = -Mathf.Sqrt(-g * w * w / (2 * w * Mathf.Tan(theta * Mathf.PI / 180.0f) + 2 * h));
                 degree = -theta;
             }
             // Vertical component follows from the launch angle, keeping the velocity direction
             // equal to theta.
-            velocityY = velocityX * Mathf.Tan(theta * 3.1415927f / 180.0f);
+            velocityY = velocityX * Mathf.Tan(theta * Mathf.PI / 180.0f);
             velocity = new Vector2(velocityX, velocityY);
             // Only the magnitude is stored; the direction is carried by degree.
             this.speed = velocity.magnitude;
