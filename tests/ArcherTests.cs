@@ -7,7 +7,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Job 11: the archer moves on Z/C, draws, shoots at the tapped angle and its arrows fly.
+/// The archer moves on Z/C, draws, shoots at the tapped angle and its arrows fly.
 /// </summary>
 public class ArcherTests
 {

@@ -9,7 +9,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Jobs 1 and 2: the boot loads data, saves and texts, then the home scene; saves come back on the next boot.
+/// The boot loads data, saves and texts, then the home scene; saves come back on the next boot.
 /// </summary>
 public class BootTests
 {

@@ -5,7 +5,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Job 16: the fight camera and the background that scales with it.
+/// The fight camera and the background that scales with it.
 /// </summary>
 public class CameraTests
 {

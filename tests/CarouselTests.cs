@@ -6,7 +6,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Job 7: the home hero carousel.
+/// The home hero carousel.
 /// </summary>
 public class CarouselTests
 {

@@ -6,7 +6,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Job 12: hits and damage, filters, knockback, buffs; and the unit rules they rest on.
+/// Hits and damage, filters, knockback, buffs; and the unit rules they rest on.
 /// </summary>
 public class DamageTests
 {

@@ -8,7 +8,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Jobs 13 to 15: drops, the endless mode and the tutorial.
+/// Drops, the endless mode and the tutorial.
 /// </summary>
 public class DropEndlessGuideTests
 {

@@ -7,7 +7,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Jobs 9 and 10: the fight start, its HUD and end, and the units' lives; shared fight set-ups.
+/// The fight start, its HUD and end, and the units' lives; shared fight set-ups.
 /// </summary>
 public class FightTests
 {

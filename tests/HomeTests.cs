@@ -6,7 +6,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Jobs 4 to 6: the home scene, its main menu and the quit dialog, and the stack they rest on.
+/// The home scene, its main menu and the quit dialog, and the stack they rest on.
 /// </summary>
 public class HomeTests
 {

@@ -8,7 +8,7 @@ using ZendaRa.StrategyGameKit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Rules the jobs rest on that need no scene: events, the endless-stage pick, the animation names.
+/// Rules that need no scene: events, the endless-stage pick, the animation names.
 /// </summary>
 public class RulesTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Job 8: the squad screen.
+/// The squad screen.
 /// </summary>
 public class SquadTests
 {

@@ -101,7 +101,7 @@ namespace UnityEngine
         internal readonly bool isAsset;
         internal bool dontDestroy;
         private bool active = true;
-        private readonly Transform t;
+        private readonly Transform transformValue;
 
         public string tag = "Untagged";
         public int layer;
@@ -110,16 +110,16 @@ namespace UnityEngine
         {
             this.name = name;
             isAsset = Host.buildingAsset > 0;
-            t = new Transform();
-            t.go = this;
-            components.Add(t);
+            transformValue = new Transform();
+            transformValue.go = this;
+            components.Add(transformValue);
             if (!isAsset)
             {
                 Host.objects.Add(this);
             }
         }
 
-        public Transform transform { get { return t; } }
+        public Transform transform { get { return transformValue; } }
 
         public bool activeSelf { get { return active; } }
 
@@ -128,7 +128,7 @@ namespace UnityEngine
         /// <summary>
         /// Active itself and under active parents, whether or not in the scene.
         /// </summary>
-        internal bool InTree { get { return active && ((object)t.parentT == null || t.parentT.go.InTree); } }
+        internal bool InTree { get { return active && ((object)transformValue.parentT == null || transformValue.parentT.go.InTree); } }
 
         public void SetActive(bool value)
         {
@@ -179,7 +179,7 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
-            for (Transform p = t; (object)p != null; p = p.parentT)
+            for (Transform p = transformValue; (object)p != null; p = p.parentT)
             {
                 Component c = p.go.GetComponent(typeof(T));
                 if ((object)c != null)
@@ -210,7 +210,7 @@ namespace UnityEngine
                     found.Add((T)(object)c);
                 }
             }
-            foreach (Transform child in t.children)
+            foreach (Transform child in transformValue.children)
             {
                 child.go.Collect(found, includeInactive);
             }

@@ -54,8 +54,8 @@ namespace UnityEngine
                 Canvas canvas = go.GetComponent<Canvas>();
                 if (canvas != null && canvas.renderMode == RenderMode.ScreenSpaceCamera && canvas.worldCamera != null)
                 {
-                    Vector3 camera = canvas.worldCamera.transform.position;
-                    go.transform.position = new Vector3(camera.x, camera.y, go.transform.position.z);
+                    Vector3 cameraPosition = canvas.worldCamera.transform.position;
+                    go.transform.position = new Vector3(cameraPosition.x, cameraPosition.y, go.transform.position.z);
                 }
             }
         }
